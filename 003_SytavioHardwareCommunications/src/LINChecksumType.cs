@@ -1,0 +1,8 @@
+namespace Sytavio.Hardware.Communications
+{
+    public enum LINChecksumType
+    {
+        Classic,
+        Enhanced
+    }
+}

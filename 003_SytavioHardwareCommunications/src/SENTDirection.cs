@@ -1,0 +1,9 @@
+namespace Sytavio.Hardware.Communications
+{
+    public enum SENTDirection
+    {
+        Transmitter,
+
+        Receiver
+    }
+}
