@@ -116,6 +116,14 @@ namespace Sytavio.Hardware.Communications
             return this.LastResult;
         }
 
+        public Result AnalyzerReceiveMessages()
+        {
+            this.checkConnection();
+            var receiveMessages = new NativeDatatypes.COM_ReceiveMessages();
+            this.LastResult = new Result((ResultType)NativeMethods.COM_AnalyzerReceiveMessagesReq(this.comHandle, ref receiveMessages));
+            return this.LastResult;
+        }
+
         public Result AnalyzerSendMessage(ISendMessageConfiguration sendMessageConfiguration)
         {
             this.checkConnection();
@@ -211,7 +219,7 @@ namespace Sytavio.Hardware.Communications
             this.checkConnection();
             var timestamp = new NativeDatatypes.COM_TimeStamp();
             this.LastResult = new Result((ResultType)NativeMethods.COM_AnalyzerStartChannelReq(this.comHandle, channelId, ref timestamp));
-            if (this.LastResult == ResultType.OK)
+            if (this.LastResult == ResultType.Ok)
             {
                 var timestampAsLong = ((long)timestamp.TimeStampHigh << 32 & 0x0FFFFFFF00000000L)
                                       | (timestamp.TimeStampLow & 0x00000000FFFFFFFF);
@@ -360,7 +368,7 @@ namespace Sytavio.Hardware.Communications
         {
             this.checkConnection();
             var result = (ResultType)NativeMethods.COM_Download(this.comHandle, destination, data, data.Length);
-            if (result == ResultType.OK)
+            if (result == ResultType.Ok)
             {
                 this.LastResult = new Result(result);
                 return this.LastResult;
@@ -368,7 +376,7 @@ namespace Sytavio.Hardware.Communications
 
             var downloadErrorMessage = new StringBuilder((int)NativeMethods.MaxDownloadErrorMessageLength);
             var resultSpecificErrorMessage = (ResultType)NativeMethods.COM_GetDownloadErrorMessage(this.comHandle, downloadErrorMessage, NativeMethods.MaxDownloadErrorMessageLength);
-            if (resultSpecificErrorMessage == ResultType.OK)
+            if (resultSpecificErrorMessage == ResultType.Ok)
             {
                 this.LastResult = new Result(result, downloadErrorMessage.ToString());
             }
@@ -404,7 +412,7 @@ namespace Sytavio.Hardware.Communications
         {
             this.checkConnection();
             var result = (ResultType)NativeMethods.COM_Download_Dest(this.comHandle, destination, data, data.Length);
-            if (result == ResultType.OK)
+            if (result == ResultType.Ok)
             {
                 this.LastResult = new Result(result);
                 return this.LastResult;
@@ -412,7 +420,7 @@ namespace Sytavio.Hardware.Communications
 
             var downloadErrorMessage = new StringBuilder((int)NativeMethods.MaxDownloadErrorMessageLength);
             var resultSpecificErrorMessage = (ResultType)NativeMethods.COM_GetDownloadErrorMessage(this.comHandle, downloadErrorMessage, NativeMethods.MaxDownloadErrorMessageLength);
-            if (resultSpecificErrorMessage == ResultType.OK)
+            if (resultSpecificErrorMessage == ResultType.Ok)
             {
                 this.LastResult = new Result(result, downloadErrorMessage.ToString());
             }
@@ -448,7 +456,7 @@ namespace Sytavio.Hardware.Communications
         {
             this.checkConnection();
             var result = (ResultType)NativeMethods.COM_Download_FPGA(this.comHandle, destination, data, data.Length);
-            if (result == ResultType.OK)
+            if (result == ResultType.Ok)
             {
                 this.LastResult = new Result(result);
                 return this.LastResult;
@@ -456,7 +464,7 @@ namespace Sytavio.Hardware.Communications
 
             var downloadErrorMessage = new StringBuilder((int)NativeMethods.MaxDownloadErrorMessageLength);
             var resultSpecificErrorMessage = (ResultType)NativeMethods.COM_GetDownloadErrorMessage(this.comHandle, downloadErrorMessage, NativeMethods.MaxDownloadErrorMessageLength);
-            if (resultSpecificErrorMessage == ResultType.OK)
+            if (resultSpecificErrorMessage == ResultType.Ok)
             {
                 this.LastResult = new Result(result, downloadErrorMessage.ToString());
             }
@@ -492,7 +500,7 @@ namespace Sytavio.Hardware.Communications
         {
             this.checkConnection();
             var result = (ResultType)NativeMethods.COM_Download_FPGA_Dest(this.comHandle, destination, data, data.Length);
-            if (result == ResultType.OK)
+            if (result == ResultType.Ok)
             {
                 this.LastResult = new Result(result);
                 return this.LastResult;
@@ -500,7 +508,7 @@ namespace Sytavio.Hardware.Communications
 
             var downloadErrorMessage = new StringBuilder((int)NativeMethods.MaxDownloadErrorMessageLength);
             var resultSpecificErrorMessage = (ResultType)NativeMethods.COM_GetDownloadErrorMessage(this.comHandle, downloadErrorMessage, NativeMethods.MaxDownloadErrorMessageLength);
-            if (resultSpecificErrorMessage == ResultType.OK)
+            if (resultSpecificErrorMessage == ResultType.Ok)
             {
                 this.LastResult = new Result(result, downloadErrorMessage.ToString());
             }
@@ -759,7 +767,7 @@ namespace Sytavio.Hardware.Communications
             var timeStamp = new NativeDatatypes.COM_TimeStamp();
             var result = (ResultType)NativeMethods.COM_TimeStampReq(this.comHandle, ref timeStamp);
             this.LastResult = new Result(result);
-            if (result != ResultType.OK)
+            if (result != ResultType.Ok)
             {
                 return DateTime.MinValue;
             }
@@ -931,7 +939,7 @@ namespace Sytavio.Hardware.Communications
             var stateResult = new NativeDatatypes.COM_RbsServiceStateRes();
             var result = (ResultType)NativeMethods.COM_RBSServiceStateReq(this.comHandle, ref comRbsServiceStateRequest, ref stateResult);
             this.LastResult = new Result(result);
-            if (result != ResultType.OK)
+            if (result != ResultType.Ok)
             {
                 return null;
             }
@@ -946,7 +954,7 @@ namespace Sytavio.Hardware.Communications
             var comActiveManipulations = new NativeDatatypes.COM_GetRbsActiveManipulations();
             var result = (ResultType)NativeMethods.COM_GetRBSActiveManipulationsReq(this.comHandle, ref comActiveManipulations);
             this.LastResult = new Result(result);
-            if (result != ResultType.OK)
+            if (result != ResultType.Ok)
             {
                 return null;
             }
@@ -961,7 +969,7 @@ namespace Sytavio.Hardware.Communications
             var comActiveManipulations = new NativeDatatypes.COM_GetRbsActiveManipulations64Res();
             var result = (ResultType)NativeMethods.COM_GetRbsActiveManipulations64Req(this.comHandle, ref comActiveManipulations);
             this.LastResult = new Result(result);
-            if (result != ResultType.OK)
+            if (result != ResultType.Ok)
             {
                 return null;
             }
@@ -976,7 +984,7 @@ namespace Sytavio.Hardware.Communications
             var statusResult = new NativeDatatypes.COM_GetRbsManipulationStatusRes();
             var result = (ResultType)NativeMethods.COM_GetRBSManipulationStatusReq(this.comHandle, ref comStatusRequest, ref statusResult);
             this.LastResult = new Result(result);
-            if (result != ResultType.OK)
+            if (result != ResultType.Ok)
             {
                 return null;
             }
@@ -1006,7 +1014,7 @@ namespace Sytavio.Hardware.Communications
 
             var result = (ResultType)NativeMethods.COM_GetRbsManipulationStatus64Req(this.comHandle, ref comStatusRequest, ref statusResult);
             this.LastResult = new Result(result);
-            if (result != ResultType.OK)
+            if (result != ResultType.Ok)
             {
                 return null;
             }
@@ -1036,7 +1044,7 @@ namespace Sytavio.Hardware.Communications
 
             var result = (ResultType)NativeMethods.COM_RemoveRbsManipulation64Req(this.comHandle, ref comRemoveRequest, ref comResult);
             this.LastResult = new Result(result);
-            if (result != ResultType.OK)
+            if (result != ResultType.Ok)
             {
                 return null;
             }
@@ -1065,7 +1073,7 @@ namespace Sytavio.Hardware.Communications
 
             var result = (ResultType)NativeMethods.COM_StopRbsManipulation64Req(this.comHandle, ref comStopRequest, ref comResult);
             this.LastResult = new Result(result);
-            if (result != ResultType.OK)
+            if (result != ResultType.Ok)
             {
                 return null;
             }
@@ -1266,7 +1274,7 @@ namespace Sytavio.Hardware.Communications
             manipulationSequence = Rbs.ManipulationHelper.FormSequence(manipulationSequence);
 
             var result = (ResultType)NativeMethods.COM_StopRbsManipulationReq(this.comHandle);
-            if (result != ResultType.OK)
+            if (result != ResultType.Ok)
             {
                 this.LastResult = new Result(result);
                 return this.LastResult;
@@ -1276,7 +1284,7 @@ namespace Sytavio.Hardware.Communications
             {
                 var manipulationToSend = manipulation.GetComRbsManipulation();
                 result = (ResultType)NativeMethods.COM_RbsManipulationReq(this.comHandle, manipulationToSend);
-                if (result != ResultType.OK)
+                if (result != ResultType.Ok)
                 {
                     this.LastResult = new Result(result);
                     return this.LastResult;
@@ -1302,7 +1310,7 @@ namespace Sytavio.Hardware.Communications
             foreach (var manipulation in manipulations)
             {
                 var result = this.AddRbsManipulation64(manipulation);
-                if (this.LastResult != ResultType.OK)
+                if (this.LastResult != ResultType.Ok)
                 {
                     return null;
                 }
@@ -1329,7 +1337,7 @@ namespace Sytavio.Hardware.Communications
             var comResult = new NativeDatatypes.COM_AddRbsManipulation64Res();
             var result = (ResultType)NativeMethods.COM_AddRbsManipulation64Req(this.comHandle, ref manipulationToSend, ref comResult);
             this.LastResult = new Result(result);
-            if (result != ResultType.OK)
+            if (result != ResultType.Ok)
             {
                 return null;
             }
@@ -1374,7 +1382,7 @@ namespace Sytavio.Hardware.Communications
             }
 
             this.LastResult = new Result(result);
-            if (result != ResultType.OK)
+            if (result != ResultType.Ok)
             {
                 return null;
             }

@@ -5,7 +5,7 @@
  * switches and the domain number are packed into two bit-field bytes. Callers set the properties
  * and then call ToComPTPTimeSyncConfig, which reads the current values each time it runs.
  */
-using Sytavio.Hardware.Communications.NativeDatatypes;
+using static Sytavio.Hardware.Communications.NativeDatatypes;
 
 namespace Sytavio.Hardware.Communications
 {

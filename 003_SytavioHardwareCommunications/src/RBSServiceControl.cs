@@ -4,7 +4,7 @@
  * request.
  */
 using System;
-using Sytavio.Hardware.Communications.NativeDatatypes;
+using static Sytavio.Hardware.Communications.NativeDatatypes;
 
 namespace Sytavio.Hardware.Communications
 {

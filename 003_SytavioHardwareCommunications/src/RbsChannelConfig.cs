@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
-using Sytavio.Hardware.Communications.NativeDatatypes;
+using static Sytavio.Hardware.Communications.NativeDatatypes;
 
 namespace Sytavio.Hardware.Communications
 {

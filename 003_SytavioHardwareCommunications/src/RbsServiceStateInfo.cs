@@ -9,7 +9,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Text;
-using Sytavio.Hardware.Communications.NativeDatatypes;
+using static Sytavio.Hardware.Communications.NativeDatatypes;
 
 namespace Sytavio.Hardware.Communications
 {

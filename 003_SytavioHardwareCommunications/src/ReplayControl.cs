@@ -3,7 +3,7 @@
  * three fields unchanged into the native control record. All three start at 0.
  */
 using System;
-using Sytavio.Hardware.Communications.NativeDatatypes;
+using static Sytavio.Hardware.Communications.NativeDatatypes;
 
 namespace Sytavio.Hardware.Communications
 {

@@ -4,7 +4,7 @@
  * field into a fixed array of 20 entries. Slots past the copied ones keep their default values, so
  * only the first min(ChannelCount, 20) slots carry data.
  */
-using Sytavio.Hardware.Communications.NativeDatatypes;
+using static Sytavio.Hardware.Communications.NativeDatatypes;
 
 namespace Sytavio.Hardware.Communications
 {

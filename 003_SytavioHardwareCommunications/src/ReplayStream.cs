@@ -7,7 +7,7 @@
  * FragmentLength bytes are taken, or 20 fewer for a first fragment.
  */
 using System;
-using Sytavio.Hardware.Communications.NativeDatatypes;
+using static Sytavio.Hardware.Communications.NativeDatatypes;
 
 namespace Sytavio.Hardware.Communications
 {

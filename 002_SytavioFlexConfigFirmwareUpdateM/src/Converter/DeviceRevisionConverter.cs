@@ -16,45 +16,45 @@ namespace Sytavio.FlexConfig.FirmwareUpdate.Model.Converter
         {
             switch (hwType)
             {
-                case Types.Unknown:
+                case Types.NotSpecified:
                     return "Unknown";
-                // LeonardoSingleS, LeonardoL_NGT_1, LeonardoL_PMC, LeonardoL_PCIe,
-                // LeonardoL_NGT_5_XS and LeonardoL_NGT_6 all give 0A01-01, so the revision by
-                // itself does not identify the type.
-                case Types.LeonardoSingleS:
+                // FlexDevice_S_0A01_01, FlexDevice_L_0A01_01, FlexCard_PXIe3_0A01,
+                // FlexCard_PCIe3_0A01, FlexSystem_XS_0A01_01 and FlexSystem_M_0A01_01 all give
+                // 0A01-01, so the revision by itself does not identify the type.
+                case Types.FlexDevice_S_0A01_01:
                     return "0A01-01";
-                case Types.LeonardoM:
-                case Types.LeonardoM_Apex:
-                case Types.LeonardoM_Expert:
+                case Types.FlexDevice_M_0N01:
+                case Types.FlexDevice_M_0N02:
+                case Types.FlexDevice_M_0M01:
                     return "0N02-01";
-                case Types.LeonardoL_NGT_1:
+                case Types.FlexDevice_L_0A01_01:
                     return "0A01-01";
-                case Types.LeonardoL_NGT_4:
-                case Types.LeonardoL_NGT_2:
+                case Types.FlexDevice_L_2SOC_HDSUB_AS_0S01_01:
+                case Types.FlexDevice_L_2SOC_0S01_01:
                     return "0S01-01";
-                case Types.LeonardoL_NGT_5:
+                case Types.FlexDevice_L_0A02_01:
                     return "0A02-01";
-                case Types.LeonardoL_NGT_5_LFE:
+                case Types.FlexDevice_L_0A03_01:
                     return "0A03-01";
-                case Types.LeonardoL_NGT_5_TEST:
-                case Types.LeonardoL_NGT_5_TEST_2:
+                case Types.FlexDevice_L_2SOC_0S02_01:
+                case Types.FlexDevice_L_2SOC_HDSUB_AS_0S02_01:
                     return "0S02-01";
-                case Types.LeonardoL_NGT_5_TEST_3:
+                case Types.FlexDevice_L_2SOC_0S03_01:
                     return "0S03-01";
-                case Types.LeonardoL_PMC:
-                case Types.LeonardoL_PCIe:
+                case Types.FlexCard_PXIe3_0A01:
+                case Types.FlexCard_PCIe3_0A01:
                     return "0A01-01";
-                case Types.LeonardoL_NGT_5_XS:
+                case Types.FlexSystem_XS_0A01_01:
                     return "0A01-01";
-                case Types.LeonardoL_NGT_5_XS_2:
+                case Types.FlexSystem_XS_Squared_0C01_01:
                     return "0C01-01";
-                case Types.LeonardoL_NGT_5_XS_3:
+                case Types.FlexSystem_XS_Cubed_0D01_01:
                     return "0D01-01";
-                case Types.LeonardoL_NGT_6:
+                case Types.FlexSystem_M_0A01_01:
                     return "0A01-01";
 
                 // The FlexCard and FlexXCon members have no case here and reach this branch, so
-                // Types.FlexCardUSB gives "FlexCardUSB"; an integer cast outside the enum gives
+                // Types.FlexCard_USB gives "FlexCard_USB"; an integer cast outside the enum gives
                 // "Unknown".
                 default:
                     if (Enum.IsDefined(typeof(Types), hwType))

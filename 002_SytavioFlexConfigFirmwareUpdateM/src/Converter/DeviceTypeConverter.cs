@@ -13,86 +13,87 @@ namespace Sytavio.FlexConfig.FirmwareUpdate.Model.Converter
         {
             switch (hwType)
             {
-                case Types.Unknown:
+                case Types.NotSpecified:
                     return "Unknown";
 
-                case Types.LeonardoSingleS:
+                case Types.FlexDevice_S_0A01_01:
                     return "FL3X Device-S";
 
-                case Types.LeonardoM:
-                case Types.LeonardoM_Apex:
-                case Types.LeonardoM_Expert:
+                case Types.FlexDevice_M_0N01:
+                case Types.FlexDevice_M_0N02:
+                case Types.FlexDevice_M_0M01:
                     return "FlexDevice-M";
 
-                case Types.LeonardoL_NGT_1:
+                case Types.FlexDevice_L_0A01_01:
                     return "FL3X Device-L";
 
-                // LeonardoL_NGT_2/4 and the three NGT_5_TEST types all give this name, and only
+                // The 2SOC types of revisions 0S01, 0S02 and 0S03 all give this name, and only
                 // their revisions (0S01-01, 0S02-01, 0S03-01) differ; the superscript is a literal
                 // character that any compared text must also contain.
-                case Types.LeonardoL_NGT_2:
-                case Types.LeonardoL_NGT_4:
+                case Types.FlexDevice_L_2SOC_0S01_01:
+                case Types.FlexDevice_L_2SOC_HDSUB_AS_0S01_01:
                     return "FL3X Device-L²";
 
-                // These two share the NGT_1 name and differ only by revision: NGT_1 gives 0A01-01,
-                // NGT_5 gives 0A02-01 and NGT_5_LFE gives 0A03-01.
-                case Types.LeonardoL_NGT_5: 
-                case Types.LeonardoL_NGT_5_LFE:
+                // These two share the FlexDevice_L_0A01_01 name and differ only by revision: it
+                // gives 0A01-01, FlexDevice_L_0A02_01 gives 0A02-01 and FlexDevice_L_0A03_01 gives
+                // 0A03-01.
+                case Types.FlexDevice_L_0A02_01: 
+                case Types.FlexDevice_L_0A03_01:
                     return "FL3X Device-L";
 
-                case Types.LeonardoL_NGT_5_TEST:
-                case Types.LeonardoL_NGT_5_TEST_2:
+                case Types.FlexDevice_L_2SOC_0S02_01:
+                case Types.FlexDevice_L_2SOC_HDSUB_AS_0S02_01:
                     return "FL3X Device-L²";
 
-                case Types.LeonardoL_NGT_5_TEST_3:
+                case Types.FlexDevice_L_2SOC_0S03_01:
                     return "FL3X Device-L²";
 
-                case Types.LeonardoL_NGT_5_XS:
+                case Types.FlexSystem_XS_0A01_01:
                     return "FL3X System-XS";
 
-                case Types.LeonardoL_NGT_5_XS_2:
+                case Types.FlexSystem_XS_Squared_0C01_01:
                     return "FL3X System-XS²";
 
-                case Types.LeonardoL_NGT_5_XS_3:
+                case Types.FlexSystem_XS_Cubed_0D01_01:
                     return "FL3X System-XS³";
 
-                case Types.LeonardoL_NGT_6:
+                case Types.FlexSystem_M_0A01_01:
                     return "FL3X System-M";
 
-                case Types.LeonardoL_PMC:
+                case Types.FlexCard_PXIe3_0A01:
                     return "FL3X Device-PXIe";
 
-                case Types.LeonardoL_PCIe:
+                case Types.FlexCard_PCIe3_0A01:
                     return "FL3X Device-PCIe";
 
                 // DeviceRevisionConverter has no case for the types from here on, so for them it
                 // returns their enum names as revision strings.
-                case Types.FlexXCon_Expert:
+                case Types.FlexXCon_expert:
                     return "FlexXCon expert";
 
-                case Types.FlexXCon_Compact:
+                case Types.FlexXCon_compact:
                     return "FlexXCon compact";
 
-                case Types.FlexCardApex:
+                case Types.FlexCard_APEX:
                     return "FlexCard APEX";
 
-                case Types.FlexCard1104mm:
-                case Types.FlexCardIO:      // same as FlexCard1104mm
-                case Types.FlexCardAIO:     // same as FlexCard1104mm
+                case Types.FlexCard_cyclone:
+                case Types.FlexCard_cycloneII:      // same as FlexCard_cyclone
+                case Types.FlexCard_cycloneIISE:     // same as FlexCard_cyclone
                     return "FlexCard";
 
-                case Types.FlexCardUSB:
+                case Types.FlexCard_USB:
                     return "FlexCard USB";
 
-                case Types.FlexCardPXI:
+                case Types.FlexCard_PXI:
                     return "FlexCard PXI";
 
-                case Types.FlexCardPmc:
-                case Types.FlexCardPmcIO:   // same as FlexCardPmc
+                case Types.FlexCard_PMC:
+                case Types.FlexCard_PMCII:   // same as FlexCard_PMC
                     return "FlexCard PMC";
 
                 // A defined member with no case returns its enum name; an undefined numeric value
-                // returns "Unknown", the same as Types.Unknown.
+                // returns "Unknown", the same as Types.NotSpecified.
                 default:
                     if (Enum.IsDefined(typeof(Types), hwType))
                         return hwType.ToString();

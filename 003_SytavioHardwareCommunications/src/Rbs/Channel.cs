@@ -1,6 +1,6 @@
 namespace Sytavio.Hardware.Communications.Rbs
 {
-    using Sytavio.Hardware.Communications.Rbs.NativeDatatypes;
+    using static Sytavio.Hardware.Communications.NativeDatatypes;
 
     /// <summary>
     /// Trace Status of Channel

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Sytavio.Hardware.Communications.Rbs
 {
-    using NativeDatatypes;
+    using static NativeDatatypes;
 
     /// <summary>
     /// A single RBS Manipulation

@@ -3,7 +3,7 @@ namespace Sytavio.Hardware.Communications.Rbs
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
-    using NativeDatatypes;
+    using static NativeDatatypes;
 
     /// <summary>
     /// A single 64Bit RBS Manipulation

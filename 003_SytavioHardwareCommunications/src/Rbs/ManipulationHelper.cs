@@ -14,7 +14,7 @@ namespace Sytavio.Hardware.Communications.Rbs
                 bool triggerFound = false;
                 foreach (Trigger trigger in manipulation.Triggers)
                 {
-                    if (trigger.TargetType != TriggerType.None)
+                    if (trigger.TargetType != TriggerType.NotActive)
                     {
                         triggerFound = true;
                         break;

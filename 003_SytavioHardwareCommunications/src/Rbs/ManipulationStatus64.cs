@@ -1,4 +1,4 @@
-using Sytavio.Hardware.Communications.Rbs.NativeDatatypes;
+using static Sytavio.Hardware.Communications.NativeDatatypes;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,4 +1,4 @@
-using Sytavio.Hardware.Communications.Rbs.NativeDatatypes;
+using static Sytavio.Hardware.Communications.NativeDatatypes;
 
 namespace Sytavio.Hardware.Communications.Rbs
 {

@@ -1,7 +1,7 @@
 namespace Sytavio.Hardware.Communications.Rbs
 {
     using System.Collections.Generic;
-    using Sytavio.Hardware.Communications.Rbs.NativeDatatypes;
+    using static Sytavio.Hardware.Communications.NativeDatatypes;
 
     /// <summary>
     /// State of RBS
