@@ -57,7 +57,7 @@ namespace FirmwareUpdater
         /// Raw hardware type, kept because GetFirmwareVersion needs it to pick which application
         /// entry to read.
         /// </summary>
-        Types connectedDeviceHwType = Types.UNDEFINED;
+        Types connectedDeviceHwType = Types.NotSpecified;
 
         /// <summary>
         /// Versions the package offers for this type and revision; null means the package has no
