@@ -1078,7 +1078,7 @@ namespace Sytavio.Hardware.Communications
                 return null;
             }
 
-            return comResult.UIDs.Take(comStopRequest.Count);
+            return comResult.UIDs.Take(comResult.Count);
         }
 
         public Result SaveRbsManipulation(IEnumerable<Rbs.Manipulation> manipulationSequence)

@@ -414,7 +414,6 @@ int COM_EnvTestGetNumberOfTestcases(uint32_t *value)
 OK_REQUEST(COM_AnalyzerConfigureChannelReq)
 OK_REQUEST(COM_AnalyzerConfigureFilterReq)
 OK_REQUEST(COM_AnalyzerResetAllFiltersReq)
-OK_REQUEST(COM_AnalyzerSendMessageReq)
 OK_REQUEST(COM_AnalyzerReceiveMessagesReq)
 OK_REQUEST(COM_AnalyzerMessageContainerToDevice)
 OK_REQUEST(COM_AnalyzerStartReq)
@@ -444,64 +443,620 @@ OK_REQUEST(COM_StatusReq)
 OK_REQUEST(COM_GetSlotInfosReq)
 OK_REQUEST(COM_GetLoggingVersionReq)
 OK_REQUEST(COM_GetFileSystemMountStatesReq)
-OK_REQUEST(COM_GetNicConfigReq)
-OK_REQUEST(COM_SetNicConfigReq)
-OK_REQUEST(COM_GetWifiConfigReq)
-OK_REQUEST(COM_SetWifiConfigReq)
 OK_REQUEST(COM_GetWifiInfoReq)
-OK_REQUEST(COM_GetTerminationConfigReq)
-OK_REQUEST(COM_SetTerminationConfigReq)
-OK_REQUEST(COM_GetWakeupSleepConfigReq)
-OK_REQUEST(COM_SetWakeupSleepConfigReq)
-OK_REQUEST(COM_GetSwSleepConfigReq)
-OK_REQUEST(COM_SetSwSleepConfigReq)
-OK_REQUEST(COM_GetRtcDateTimeReq)
-OK_REQUEST(COM_SetRtcDateTimeReq)
-OK_REQUEST(COM_GetSetTransceiverStateReq)
-OK_REQUEST(COM_GetActiveApplication)
-OK_REQUEST(COM_SetActiveApplication)
-OK_REQUEST(COM_GetValueReq)
-OK_REQUEST(COM_SetValueReq)
-OK_REQUEST(COM_StreamStartReq)
-OK_REQUEST(COM_StreamStopReq)
-OK_REQUEST(COM_StreamReceive)
 OK_REQUEST(COM_GetRBSVersionReq)
 OK_REQUEST(COM_GetRBSStatusReq)
 OK_REQUEST(COM_GetRBSChannelsInfoReq)
 OK_REQUEST(COM_GetRBSFROffsetControlStatesReq)
-OK_REQUEST(COM_RBSServiceControlReq)
-OK_REQUEST(COM_RBSServiceStateReq)
 OK_REQUEST(COM_RBSEcuControlReq)
 OK_REQUEST(COM_RBSEcuFullControlReq)
 OK_REQUEST(COM_RBSEcuShutdownReq)
 OK_REQUEST(COM_RbsManipulationReq)
 OK_REQUEST(COM_SaveRbsManipulationReq)
-OK_REQUEST(COM_StartRbsManipulationReq)
-OK_REQUEST(COM_StartRbsManipulationCyclicReq)
-OK_REQUEST(COM_StopRbsManipulationReq)
-OK_REQUEST(COM_DeleteRbsManipulationReq)
-OK_REQUEST(COM_GetRbsManipulationActiveReq)
 OK_REQUEST(COM_GetRBSManipulationStatusReq)
 OK_REQUEST(COM_GetRBSActiveManipulationsReq)
-OK_REQUEST(COM_AddRbsManipulation64Req)
-OK_REQUEST(COM_StartRbsManipulation64Req)
-OK_REQUEST(COM_StartRbsManipulationCyclic64Req)
-OK_REQUEST(COM_StopRbsManipulation64Req)
-OK_REQUEST(COM_RemoveRbsManipulation64Req)
-OK_REQUEST(COM_GetRbsManipulationStatus64Req)
-OK_REQUEST(COM_GetRbsActiveManipulations64Req)
-OK_REQUEST(COM_LoggingStartAllReq)
-OK_REQUEST(COM_LoggingStopAllReq)
-OK_REQUEST(COM_GetLoggingActiveReq)
 OK_REQUEST(COM_ReplayConfigureReq)
 OK_REQUEST(COM_ReplayControlReq)
-OK_REQUEST(COM_ReplayStreamReq)
-OK_REQUEST(COM_ReplayStreamContainerAddReq)
-OK_REQUEST(COM_ReplayStreamContainerSendReq)
-OK_REQUEST(COM_ReplayStatisticsReq)
-OK_REQUEST(COM_EnvTestStartReq)
-OK_REQUEST(COM_EnvTestStopReq)
-OK_REQUEST(COM_EnvTestSetConfigReq)
-OK_REQUEST(COM_EnvTestGetStatusReq)
-OK_REQUEST(COM_ProdTestWriteMemReq)
-OK_REQUEST(COM_ProdTestReadMemReq)
+
+/* Settings: what a set request stores, the matching get returns. */
+
+typedef struct { uint8_t Bytes[12]; } COM_NicConfig;
+typedef struct { uint8_t Bytes[144]; } COM_WifiConfig;
+typedef struct { uint8_t InfoCount; uint8_t Empty; uint8_t Term_Info[255][2]; } COM_TerminationConfig;
+typedef struct { uint8_t InfoCount; uint8_t Empty; uint8_t WUP_Sleep_Info[255][4]; } COM_WakeupSleepConfig;
+typedef struct { uint8_t SwSleep_Info; uint8_t Empty; } COM_SwSleepConfig;
+typedef struct { uint16_t year; uint8_t month, day, hour, minutes, seconds, reserved; uint16_t reserved2; } COM_RtcDateTime;
+typedef struct { uint8_t Count; uint8_t Reserved; uint8_t Applications[255][2]; } COM_ActiveApplication;
+typedef struct { uint8_t ChannelNumber, state, subState1, subState2; } COM_TransceiverState;
+typedef struct { uint16_t Index; uint16_t Reserved; uint8_t Buffer[128]; } COM_ProdTestMem;
+
+#define MAX_VALUES 64
+
+static struct
+{
+    COM_NicConfig nic;
+    COM_WifiConfig wifi;
+    COM_TerminationConfig termination;
+    COM_WakeupSleepConfig wakeupSleep;
+    uint8_t swSleep;
+    COM_RtcDateTime rtc;
+    COM_ActiveApplication activeApplication;
+    COM_TransceiverState transceivers[256];
+    COM_ProdTestMem prodTestMem;
+    struct { uint64_t destination; uint16_t length; uint8_t *value; } values[MAX_VALUES];
+    int valueCount;
+} settings;
+
+int COM_GetNicConfigReq(void *comHandle, COM_NicConfig *nicConfig)
+{
+    CHECK(comHandle);
+    *nicConfig = settings.nic;
+    return Ok;
+}
+
+int COM_SetNicConfigReq(void *comHandle, COM_NicConfig nicConfig)
+{
+    CHECK(comHandle);
+    settings.nic = nicConfig;
+    return Ok;
+}
+
+int COM_GetWifiConfigReq(void *comHandle, COM_WifiConfig *response)
+{
+    CHECK(comHandle);
+    *response = settings.wifi;
+    return Ok;
+}
+
+int COM_SetWifiConfigReq(void *comHandle, const COM_WifiConfig *request)
+{
+    CHECK(comHandle);
+    settings.wifi = *request;
+    return Ok;
+}
+
+int COM_GetTerminationConfigReq(void *comHandle, COM_TerminationConfig *terminationConfig)
+{
+    CHECK(comHandle);
+    *terminationConfig = settings.termination;
+    return Ok;
+}
+
+int COM_SetTerminationConfigReq(void *comHandle, COM_TerminationConfig *terminationConfig)
+{
+    CHECK(comHandle);
+    settings.termination = *terminationConfig;
+    return Ok;
+}
+
+int COM_GetWakeupSleepConfigReq(void *comHandle, COM_WakeupSleepConfig *wakeupSleepConfig)
+{
+    CHECK(comHandle);
+    *wakeupSleepConfig = settings.wakeupSleep;
+    return Ok;
+}
+
+int COM_SetWakeupSleepConfigReq(void *comHandle, COM_WakeupSleepConfig *wakeupSleepConfig)
+{
+    CHECK(comHandle);
+    settings.wakeupSleep = *wakeupSleepConfig;
+    return Ok;
+}
+
+int COM_GetSwSleepConfigReq(void *comHandle, COM_SwSleepConfig *sleepConfig)
+{
+    CHECK(comHandle);
+    sleepConfig->SwSleep_Info = settings.swSleep;
+    return Ok;
+}
+
+int COM_SetSwSleepConfigReq(void *comHandle, uint8_t enableSwSleep)
+{
+    CHECK(comHandle);
+    settings.swSleep = enableSwSleep;
+    return Ok;
+}
+
+int COM_GetRtcDateTimeReq(void *comHandle, COM_RtcDateTime *response)
+{
+    CHECK(comHandle);
+    *response = settings.rtc;
+    return Ok;
+}
+
+int COM_SetRtcDateTimeReq(void *comHandle, COM_RtcDateTime request)
+{
+    CHECK(comHandle);
+    settings.rtc = request;
+    return Ok;
+}
+
+int COM_GetActiveApplication(void *comHandle, COM_ActiveApplication *response)
+{
+    CHECK(comHandle);
+    *response = settings.activeApplication;
+    return Ok;
+}
+
+int COM_SetActiveApplication(void *comHandle, COM_ActiveApplication request)
+{
+    CHECK(comHandle);
+    settings.activeApplication = request;
+    return Ok;
+}
+
+/* A state other than Unknown sets the channel's transceiver; every request reads it back. */
+int COM_GetSetTransceiverStateReq(void *comHandle, COM_TransceiverState *state)
+{
+    CHECK(comHandle);
+    uint8_t channel = state->ChannelNumber;
+    if (state->state != 0)
+        settings.transceivers[channel] = *state;
+    *state = settings.transceivers[channel];
+    state->ChannelNumber = channel;
+    return Ok;
+}
+
+int COM_SetValueReq(void *comHandle, uint64_t destination, uint16_t length, const uint8_t *value)
+{
+    CHECK(comHandle);
+    int i = 0;
+    while (i < settings.valueCount && settings.values[i].destination != destination)
+        i++;
+    if (i == MAX_VALUES)
+        return Failed;
+    if (i == settings.valueCount)
+        settings.valueCount++;
+
+    free(settings.values[i].value);
+    settings.values[i].destination = destination;
+    settings.values[i].length = value ? length : 0;
+    settings.values[i].value = malloc(length ? length : 1);
+    if (value)
+        memcpy(settings.values[i].value, value, length);
+    return Ok;
+}
+
+int COM_GetValueReq(void *comHandle, uint64_t destination, uint16_t length, uint8_t *value)
+{
+    CHECK(comHandle);
+    for (int i = 0; i < settings.valueCount; i++)
+    {
+        if (settings.values[i].destination == destination)
+        {
+            memcpy(value, settings.values[i].value, length < settings.values[i].length ? length : settings.values[i].length);
+            return Ok;
+        }
+    }
+    return InvalidParameter;
+}
+
+int COM_ProdTestWriteMemReq(void *comHandle, COM_ProdTestMem prodTestMem)
+{
+    CHECK(comHandle);
+    settings.prodTestMem = prodTestMem;
+    return Ok;
+}
+
+int COM_ProdTestReadMemReq(void *comHandle, COM_ProdTestMem *prodTestMem)
+{
+    CHECK(comHandle);
+    *prodTestMem = settings.prodTestMem;
+    return Ok;
+}
+
+/* Start and stop keep a flag wherever the API reads it back. */
+
+static struct
+{
+    int32_t loggingActive;
+    uint8_t manipulationActive;
+    uint32_t envTestCases;
+    int envTestRunning;
+} flags;
+
+int COM_LoggingStartAllReq(void *comHandle)
+{
+    CHECK(comHandle);
+    flags.loggingActive = 1;
+    return Ok;
+}
+
+int COM_LoggingStopAllReq(void *comHandle)
+{
+    CHECK(comHandle);
+    flags.loggingActive = 0;
+    return Ok;
+}
+
+int COM_GetLoggingActiveReq(void *comHandle, int32_t *loggingActive)
+{
+    CHECK(comHandle);
+    *loggingActive = flags.loggingActive;
+    return Ok;
+}
+
+static int set_manipulation_active(void *comHandle, uint8_t active)
+{
+    CHECK(comHandle);
+    flags.manipulationActive = active;
+    return Ok;
+}
+
+int COM_StartRbsManipulationReq(void *comHandle) { return set_manipulation_active(comHandle, 1); }
+int COM_StartRbsManipulationCyclicReq(void *comHandle) { return set_manipulation_active(comHandle, 1); }
+int COM_StopRbsManipulationReq(void *comHandle) { return set_manipulation_active(comHandle, 0); }
+int COM_DeleteRbsManipulationReq(void *comHandle) { return set_manipulation_active(comHandle, 0); }
+
+int COM_GetRbsManipulationActiveReq(void *comHandle, uint8_t *isActive)
+{
+    CHECK(comHandle);
+    *isActive = flags.manipulationActive;
+    return Ok;
+}
+
+typedef struct { uint32_t ActivateTestcase; uint32_t Parameters; } COM_EnvTestConfigure;
+typedef struct { uint64_t NumberOfTxMessages; uint64_t NumberOfRxMessages; uint32_t ErrorCount; } COM_EnvTestResult;
+#define NUMBER_OF_ENVTEST_TESTCASES 19
+
+int COM_EnvTestSetConfigReq(void *comHandle, COM_EnvTestConfigure configuration)
+{
+    CHECK(comHandle);
+    flags.envTestCases = configuration.ActivateTestcase;
+    return Ok;
+}
+
+int COM_EnvTestStartReq(void *comHandle)
+{
+    CHECK(comHandle);
+    flags.envTestRunning = 1;
+    return Ok;
+}
+
+int COM_EnvTestStopReq(void *comHandle, COM_EnvTestResult *results)
+{
+    CHECK(comHandle);
+    (void)results;
+    flags.envTestRunning = 0;
+    return Ok;
+}
+
+/* Each activated test case reports 1 while the test runs, every other one 0. */
+int COM_EnvTestGetStatusReq(void *comHandle, uint32_t *status)
+{
+    CHECK(comHandle);
+    for (int i = 0; i < NUMBER_OF_ENVTEST_TESTCASES; i++)
+        status[i] = (uint32_t)(flags.envTestRunning && (flags.envTestCases >> i & 1u));
+    return Ok;
+}
+
+/* RBS services: the state of each service, by its identity, as the last control set it. */
+
+typedef struct
+{
+    uint8_t Channel, Protocol;
+    uint16_t VLAN, ServiceID, InstanceID;
+    uint8_t MajorVersion;
+    uint32_t MinorVersion;
+} COM_RbsServiceControl;
+
+typedef struct
+{
+    uint8_t Channel, Protocol;
+    uint16_t VLAN, ServiceID, InstanceID;
+    uint8_t MajorVersion, flags;
+    uint32_t MinorVersion;
+    uint8_t SubscribedEventGroupCount, NotSubscribedEventGroupCount;
+    uint16_t EventGroupIds[100];
+} COM_RbsServiceState;
+
+#define MAX_SERVICES 64
+static COM_RbsServiceState services[MAX_SERVICES];
+static int serviceCount;
+
+static COM_RbsServiceState *find_service(const COM_RbsServiceState *identity)
+{
+    for (int i = 0; i < serviceCount; i++)
+    {
+        const COM_RbsServiceState *s = &services[i];
+        if (s->Channel == identity->Channel && s->Protocol == identity->Protocol && s->VLAN == identity->VLAN &&
+            s->ServiceID == identity->ServiceID && s->InstanceID == identity->InstanceID &&
+            s->MajorVersion == identity->MajorVersion && s->MinorVersion == identity->MinorVersion)
+            return &services[i];
+    }
+    return NULL;
+}
+
+/* A service switched on is ready (flag 2), one switched off stopped (flag 1). */
+int COM_RBSServiceControlReq(void *comHandle, COM_RbsServiceControl service, uint8_t serviceOn)
+{
+    CHECK(comHandle);
+    COM_RbsServiceState identity = { service.Channel, service.Protocol, service.VLAN, service.ServiceID, service.InstanceID,
+                                     service.MajorVersion, 0, service.MinorVersion, 0, 0, { 0 } };
+    COM_RbsServiceState *known = find_service(&identity);
+    if (known == NULL)
+    {
+        if (serviceCount == MAX_SERVICES)
+            return Failed;
+        known = &services[serviceCount++];
+        *known = identity;
+    }
+    known->flags = serviceOn ? 2 : 1;
+    return Ok;
+}
+
+int COM_RBSServiceStateReq(void *comHandle, const COM_RbsServiceState *request, COM_RbsServiceState *response)
+{
+    CHECK(comHandle);
+    const COM_RbsServiceState *known = find_service(request);
+    if (known == NULL)
+        return InvalidParameter;
+    *response = *known;
+    return Ok;
+}
+
+/* Streaming: a message sent on a bus and channel whose stream is started comes back from
+ * COM_StreamReceive as a packet of that bus and channel. */
+
+typedef struct { uint8_t ChannelId; int32_t BusType; uint8_t ConfigurationPayload[72]; } COM_SendMessageSporadic;
+typedef struct { uint64_t TimeStamp; int32_t BusType; uint8_t ChannelId; int32_t Direction; uint8_t Message[260]; } COM_StreamPacket;
+
+enum { BusCAN = 2 };
+#define MAX_STREAMS 16
+#define MAX_PACKETS 256
+
+static struct
+{
+    int32_t bus;
+    uint8_t channel;
+    int count;
+    COM_StreamPacket packets[MAX_PACKETS];
+} streams[MAX_STREAMS];
+static int streamCount;
+
+static int find_stream(int32_t bus, uint8_t channel)
+{
+    for (int i = 0; i < streamCount; i++)
+        if (streams[i].bus == bus && streams[i].channel == channel)
+            return i;
+    return -1;
+}
+
+int COM_StreamStartReq(void *comHandle, int32_t bus, uint8_t channelId)
+{
+    CHECK(comHandle);
+    if (find_stream(bus, channelId) >= 0)
+        return Ok;
+    if (streamCount == MAX_STREAMS)
+        return Failed;
+    streams[streamCount].bus = bus;
+    streams[streamCount].channel = channelId;
+    streams[streamCount].count = 0;
+    streamCount++;
+    return Ok;
+}
+
+int COM_StreamStopReq(void *comHandle, int32_t bus, uint8_t channelId)
+{
+    CHECK(comHandle);
+    int i = find_stream(bus, channelId);
+    if (i >= 0)
+        streams[i] = streams[--streamCount];
+    return Ok;
+}
+
+int COM_AnalyzerSendMessageReq(void *comHandle, COM_SendMessageSporadic message)
+{
+    CHECK(comHandle);
+    int i = find_stream(message.BusType, message.ChannelId);
+    if (i < 0 || streams[i].count == MAX_PACKETS)
+        return Ok;
+
+    COM_StreamPacket *packet = &streams[i].packets[streams[i].count++];
+    memset(packet, 0, sizeof(*packet));
+    packet->TimeStamp = (uint64_t)streams[i].count;
+    packet->BusType = message.BusType;
+    packet->ChannelId = message.ChannelId;
+    packet->Direction = 1;
+    if (message.BusType == BusCAN)
+    {
+        /* The CAN send payload is ID (4), DLC, extended flag and data; the stream gives ID,
+         * extended flag, DLC, error frame flag and data. */
+        memcpy(packet->Message, message.ConfigurationPayload, 4);
+        packet->Message[4] = message.ConfigurationPayload[5];
+        packet->Message[5] = message.ConfigurationPayload[4];
+        memcpy(packet->Message + 7, message.ConfigurationPayload + 6, 8);
+    }
+    else
+        memcpy(packet->Message, message.ConfigurationPayload, sizeof(message.ConfigurationPayload));
+    return Ok;
+}
+
+int COM_StreamReceive(void *comHandle, int32_t bus, uint8_t channelId, COM_StreamPacket *packets, uint32_t *nrOfPackets)
+{
+    CHECK(comHandle);
+    int i = find_stream(bus, channelId);
+    if (i < 0)
+    {
+        *nrOfPackets = 0;
+        return Ok;
+    }
+
+    uint32_t count = (uint32_t)streams[i].count < *nrOfPackets ? (uint32_t)streams[i].count : *nrOfPackets;
+    memcpy(packets, streams[i].packets, count * sizeof(COM_StreamPacket));
+    memmove(streams[i].packets, streams[i].packets + count, (streams[i].count - count) * sizeof(COM_StreamPacket));
+    streams[i].count -= (int)count;
+    *nrOfPackets = count;
+    return Ok;
+}
+
+/* 64-bit manipulations get increasing UIDs; the other requests answer from their states. */
+
+#define MANIPULATION_UIDS 1000
+typedef struct { uint16_t Count; int16_t ReservedU16; uint64_t UIDs[MANIPULATION_UIDS]; } COM_Manipulation64Uids;
+typedef struct { uint64_t UID; uint8_t Reserved08; uint8_t Status; uint64_t Reserved64; } COM_Manipulation_Status64;
+typedef struct { uint16_t Count; int16_t ReservedU16; COM_Manipulation_Status64 ManipulationStatusInfo[MANIPULATION_UIDS]; } COM_GetRbsManipulationStatus64Res;
+
+#define MAX_MANIPULATIONS 1024
+static struct { uint64_t uid; int running; } manipulations[MAX_MANIPULATIONS];
+static int manipulationCount;
+static uint64_t lastUid;
+
+static int find_manipulation(uint64_t uid)
+{
+    for (int i = 0; i < manipulationCount; i++)
+        if (manipulations[i].uid == uid)
+            return i;
+    return -1;
+}
+
+int COM_AddRbsManipulation64Req(void *comHandle, const void *request, uint64_t *response)
+{
+    CHECK(comHandle);
+    (void)request;
+    if (manipulationCount == MAX_MANIPULATIONS)
+        return Failed;
+    manipulations[manipulationCount].uid = ++lastUid;
+    manipulations[manipulationCount].running = 0;
+    manipulationCount++;
+    *response = lastUid;
+    return Ok;
+}
+
+/* Sets the running state of the listed manipulations that are known and not in it already, and
+ * answers with those that changed. */
+static int set_running(void *comHandle, const COM_Manipulation64Uids *request, COM_Manipulation64Uids *response, int running)
+{
+    CHECK(comHandle);
+    response->Count = 0;
+    for (int i = 0; i < request->Count && i < MANIPULATION_UIDS; i++)
+    {
+        int known = find_manipulation(request->UIDs[i]);
+        if (known >= 0 && manipulations[known].running != running)
+        {
+            manipulations[known].running = running;
+            response->UIDs[response->Count++] = request->UIDs[i];
+        }
+    }
+    return Ok;
+}
+
+int COM_StartRbsManipulation64Req(void *comHandle, const COM_Manipulation64Uids *request, COM_Manipulation64Uids *response)
+{
+    return set_running(comHandle, request, response, 1);
+}
+
+int COM_StartRbsManipulationCyclic64Req(void *comHandle, const COM_Manipulation64Uids *request, COM_Manipulation64Uids *response)
+{
+    return set_running(comHandle, request, response, 1);
+}
+
+int COM_StopRbsManipulation64Req(void *comHandle, const COM_Manipulation64Uids *request, COM_Manipulation64Uids *response)
+{
+    return set_running(comHandle, request, response, 0);
+}
+
+int COM_RemoveRbsManipulation64Req(void *comHandle, const COM_Manipulation64Uids *request, COM_Manipulation64Uids *response)
+{
+    CHECK(comHandle);
+    response->Count = 0;
+    for (int i = 0; i < request->Count && i < MANIPULATION_UIDS; i++)
+    {
+        int known = find_manipulation(request->UIDs[i]);
+        if (known >= 0)
+        {
+            manipulations[known] = manipulations[--manipulationCount];
+            response->UIDs[response->Count++] = request->UIDs[i];
+        }
+    }
+    return Ok;
+}
+
+/* Status 1 is running, 0 stopped and 2 an unknown UID. */
+int COM_GetRbsManipulationStatus64Req(void *comHandle, const COM_Manipulation64Uids *request, COM_GetRbsManipulationStatus64Res *response)
+{
+    CHECK(comHandle);
+    response->Count = request->Count;
+    for (int i = 0; i < request->Count && i < MANIPULATION_UIDS; i++)
+    {
+        int known = find_manipulation(request->UIDs[i]);
+        memset(&response->ManipulationStatusInfo[i], 0, sizeof(COM_Manipulation_Status64));
+        response->ManipulationStatusInfo[i].UID = request->UIDs[i];
+        response->ManipulationStatusInfo[i].Status = (uint8_t)(known < 0 ? 2 : manipulations[known].running);
+    }
+    return Ok;
+}
+
+int COM_GetRbsActiveManipulations64Req(void *comHandle, COM_Manipulation64Uids *response)
+{
+    CHECK(comHandle);
+    response->Count = 0;
+    for (int i = 0; i < manipulationCount && response->Count < MANIPULATION_UIDS; i++)
+        if (manipulations[i].running)
+            response->UIDs[response->Count++] = manipulations[i].uid;
+    return Ok;
+}
+
+/* Replay statistics count the streams sent on each channel, directly or by the container. */
+
+typedef union { uint8_t ChannelID; uint64_t Align; uint8_t Bytes[1096]; } COM_ReplayStream;
+typedef struct
+{
+    uint8_t ChannelID, ReplayStatus;
+    uint32_t GoodRxCount, BadRxCount, BufferEntriesLimit, BufferSizeLimit, CurrentBufferEntriesCount,
+             CurrentBufferSize, MaxFillLevelEntries, MaxFillLevelBytes, MinFillLevelEntries, MinFillLevelBytes;
+    uint16_t DropCount;
+    uint8_t BufferInformation, Reserved;
+} COM_ReplayChannelStatistics;
+typedef struct { uint8_t ChannelCount, Reserved; COM_ReplayChannelStatistics ChannelStatistics[20]; } COM_ReplayStatistics;
+
+static COM_ReplayStatistics replay;
+static uint8_t containerChannels[256];
+static int containerCount;
+
+static void count_replay(uint8_t channel)
+{
+    int i = 0;
+    while (i < replay.ChannelCount && replay.ChannelStatistics[i].ChannelID != channel)
+        i++;
+    if (i == 20)
+        return;
+    if (i == replay.ChannelCount)
+    {
+        replay.ChannelCount++;
+        replay.ChannelStatistics[i].ChannelID = channel;
+    }
+    replay.ChannelStatistics[i].GoodRxCount++;
+}
+
+int COM_ReplayStreamReq(void *comHandle, COM_ReplayStream request)
+{
+    CHECK(comHandle);
+    count_replay(request.ChannelID);
+    return Ok;
+}
+
+int COM_ReplayStreamContainerAddReq(void *comHandle, COM_ReplayStream request)
+{
+    CHECK(comHandle);
+    if (containerCount == 256)
+        return Failed;
+    containerChannels[containerCount++] = request.ChannelID;
+    return Ok;
+}
+
+int COM_ReplayStreamContainerSendReq(void *comHandle)
+{
+    CHECK(comHandle);
+    for (int i = 0; i < containerCount; i++)
+        count_replay(containerChannels[i]);
+    containerCount = 0;
+    return Ok;
+}
+
+int COM_ReplayStatisticsReq(void *comHandle, COM_ReplayStatistics *statistics)
+{
+    CHECK(comHandle);
+    *statistics = replay;
+    return Ok;
+}
