@@ -85,12 +85,12 @@ namespace FirmwareUpdater.Tests
         /// <summary>
         /// Handles the next modal form of type T from within its own message loop, then closes it.
         /// </summary>
-        internal static void OnDialog<T>(Action<T> inspect) where T : Form
+        internal static void OnDialog<T>(Action<T> inspect, Func<T, bool> which = null) where T : Form
         {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
-                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault();
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(which ?? (form => true));
                 if (dialog == null)
                     return;
                 timer.Stop();

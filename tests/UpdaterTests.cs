@@ -1,5 +1,7 @@
 using System.Drawing;
 using System.IO;
+using System.Reflection;
+using System.Threading;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
@@ -106,8 +108,15 @@ namespace FirmwareUpdater.Tests
             {
                 using (var window = Open("127.0.0.1"))
                 {
-                    Flash(window);
+                    string refusal = null;
+                    Gui.Find<Button>(window, "buttonUpdateFirmware").PerformClick();
+                    Assert.True(SpinWait.SpinUntil(() => (bool)typeof(FirmwareUpdaterWindow).GetField("isFlashing", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window), 5000));
+                    Gui.OnDialog<Form>(box => refusal = box.Text, form => form != window);
+                    window.Close();
+                    Assert.Equal("Error", refusal);
+                    Assert.False(window.IsDisposed);
 
+                    Gui.WaitFor(() => Regex.Matches(Gui.Console(window), "Reconnected to the device").Count == 2 && Gui.Find<Control>(window, "buttonConnect").Enabled, 30000);
                     string console = Gui.Console(window);
                     Assert.True(console.IndexOf("Finished Flashing the FPGA image") < console.IndexOf("Finished Flashing the fallback application"));
                     Assert.Equal("", Text(window, "labelUpdateWarning"));
