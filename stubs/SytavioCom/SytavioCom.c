@@ -60,6 +60,12 @@ typedef struct { char VersionString[16]; } COM_VersionString;
 
 typedef struct
 {
+    uint8_t FlexRay, CAN, OS, LOG, RBS, GW, ANA, CTRL, FLT, FWD, WD, XD, LD, MCPU, XCP, ETHI, CFDI, FRI, FCSTD, FCEXT;
+    uint16_t FCSTDDATE, FCEXTDATE;
+} COM_LicenseConfig;
+
+typedef struct
+{
     char address[64];
     int port;
     char error[256];
@@ -283,10 +289,10 @@ int COM_GetApplicationsVersionReq(void *comHandle, COM_ApplicationsVersion *resp
     return Ok;
 }
 
-int COM_GetLicenseConfigReq(void *comHandle, void *licenseConfig)
+int COM_GetLicenseConfigReq(void *comHandle, COM_LicenseConfig *licenseConfig)
 {
     CHECK(comHandle);
-    memset(licenseConfig, 0, 24);
+    memset(licenseConfig, 0, sizeof(*licenseConfig));
     return Ok;
 }
 
