@@ -201,14 +201,19 @@ namespace FirmwareUpdater.Tests
                 com.ReplayStream(new ReplayStream { ChannelID = 3 });
                 com.ReplayStream(new ReplayStream { ChannelID = 3 });
                 com.ReplayStreamContainerAdd(new ReplayStream { ChannelID = 4 });
-                Assert.Null(com.GetReplayStatistics().ChannelStatistics.Take(com.GetReplayStatistics().ChannelCount).Where(s => s.ChannelID == 4).Select(s => (uint?)s.GoodRxCount).SingleOrDefault());
+                Assert.False(Counts(com).ContainsKey(4));
                 Assert.True(com.ReplayStreamContainerSend());
 
-                var statistics = com.GetReplayStatistics();
-                var counts = statistics.ChannelStatistics.Take(statistics.ChannelCount).ToDictionary(s => s.ChannelID, s => s.GoodRxCount);
+                var counts = Counts(com);
                 Assert.Equal(2u, counts[3]);
                 Assert.Equal(1u, counts[4]);
             }
+        }
+
+        private static System.Collections.Generic.Dictionary<byte, uint> Counts(Communication com)
+        {
+            var statistics = com.GetReplayStatistics();
+            return statistics.ChannelStatistics.Take(statistics.ChannelCount).ToDictionary(s => s.ChannelID, s => s.GoodRxCount);
         }
 
         [Fact]
