@@ -52,7 +52,21 @@ namespace FirmwareUpdater.Tests
                 var connected = com.GetConnectedHw();
                 Assert.Equal(Types.FlexDevice_S_0A01_01, connected.Type);
                 Assert.False(connected.Locked);
-                Assert.NotNull(com.GetLicenseConfig());
+            }
+
+            Gui.UseSampleUnit();
+            using (var com = new Communication("127.0.0.1", 1500))
+            {
+                Assert.InRange(com.GetTimeStamp(), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddMinutes(1));
+                Assert.Equal(4294967313UL, com.GetSwConfig().SoftwareId);
+                Assert.Equal(2, com.GetLicenseConfig().NumberCAN);
+                Assert.Equal(FpgaTypes.FlexDevice_L_0C01_3ERAY_2MCAN_TS, com.GetFPGAConfig().Single().Type);
+                var status = com.Status();
+                Assert.Equal(ApplicationState.Running, status.Application);
+                Assert.Equal(5, status.Busses.Count(bus => bus == BusState.Active));
+                Assert.Equal(2, com.GetSlotInfos().Count);
+                Assert.Equal(new Version(2, 0, 4, 0), com.GetLoggingVersion());
+                Assert.Equal("SD Card", com.GetFileSystemMountStates().Last().DisplayName);
             }
         }
 

@@ -130,5 +130,14 @@ namespace FirmwareUpdater.Tests
             Environment.SetEnvironmentVariable("SYTAVIO_DEVICE", file);
             return folder;
         }
+
+        /// <summary>
+        /// Points the device stand-in at the sample unit, stubs/SytavioCom/device.ini.
+        /// </summary>
+        internal static void UseSampleUnit()
+        {
+            string root = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..");
+            Environment.SetEnvironmentVariable("SYTAVIO_DEVICE", Path.GetFullPath(Path.Combine(root, "stubs", "SytavioCom", "device.ini")));
+        }
     }
 }

@@ -11,7 +11,7 @@ namespace FirmwareUpdater.Tests
     {
         private static Communication Connect()
         {
-            Gui.UseUnit();
+            Gui.UseSampleUnit();
             return new Communication("127.0.0.1", 1500);
         }
 
@@ -29,7 +29,7 @@ namespace FirmwareUpdater.Tests
                 Assert.Equal("bench", wifi.Ssid.TrimEnd('\0'));
                 Assert.Equal(IPAddress.Parse("10.9.0.1"), wifi.AccessPointAddress);
                 Assert.Equal(6, wifi.Channel);
-                Assert.NotNull(com.GetWifiInformation());
+                Assert.Equal(WifiTypes.ESP32, com.GetWifiInformation().WifiType);
 
                 var termination = new TerminationConfig();
                 termination.AddTermInfo(new TermInfo(3, ConfigState.Enabled));
@@ -80,11 +80,13 @@ namespace FirmwareUpdater.Tests
             using (var com = Connect())
             {
                 Assert.True(com.AnalyzerConfig(new AnalyzerConfiguration { DataInterval = 10, TargetPort = 4000 }));
-                Assert.True(com.AnalyzerConfigureChannel(new ChannelConfigurationCAN { ChannelId = 1, BusType = BusTypes.CAN, Baudrate = CANBaudrate.KBit500 }, out _));
+                Assert.True(com.AnalyzerConfigureChannel(new ChannelConfigurationCAN { ChannelId = 1, BusType = BusTypes.CAN, Baudrate = CANBaudrate.KBit500 }, out var timestampType));
+                Assert.Equal(TimestampType.Hardware, timestampType);
                 Assert.True(com.AnalyzerConfigureFilter(new FilterConfigurationCAN { ChannelId = 1, BusType = BusTypes.CAN }));
                 Assert.True(com.AnalyzerResetAllFilters(BusTypes.CAN, 1));
                 Assert.True(com.AnalyzerStart(4000));
-                Assert.True(com.AnalyzerStartChannel(1, out _));
+                Assert.True(com.AnalyzerStartChannel(1, out var started));
+                Assert.InRange(started, DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddMinutes(1));
                 Assert.True(com.AnalyzerSendMessage(new SendCANMessageConfiguration { ChannelId = 1, BusType = BusTypes.CAN, ID = 7, DLC = 1 }));
                 var container = new Container();
                 container.AddMessage(new ContainedMessageCAN { ID = 5, DLC = 0 });
@@ -96,7 +98,7 @@ namespace FirmwareUpdater.Tests
                 Assert.True(com.ConfigurePTPTimeSync(new PTPTimeSyncConfiguration { Channel = 1 }));
                 Assert.True(com.AnalyzerStopChannel(1));
                 Assert.True(com.AnalyzerStop());
-                Assert.NotNull(com.AnalyzerVersion());
+                Assert.Equal(new Version(3, 1, 0, 12), com.AnalyzerVersion());
 
                 Assert.Throws<ArgumentNullException>(() => com.AnalyzerConfigureChannel(null, out _));
                 Assert.Throws<ArgumentNullException>(() => com.AnalyzerConfigureFilter(null));
@@ -149,10 +151,17 @@ namespace FirmwareUpdater.Tests
                 Assert.True(com.RBSServiceState(service).IsStopped);
                 Assert.Null(com.RBSServiceState(new RBSServiceControl { Channel = 9 }));
 
-                Assert.True(com.StartRbsManipulation(Enumerable.Empty<Manipulation>(), false));
+                Assert.True(com.StartRbsManipulation(new[] { new Manipulation { ManipulationTarget = 0x42 }, new Manipulation { ManipulationTarget = 0x43 } }, false));
                 Assert.Equal(ManipulationState.Active, com.IsRbsManipulationActive());
+                var active = com.GetRBSActiveManipulations();
+                Assert.Equal(new[] { 0x42u, 0x43u }, active.ManipulationsInfo.Take(active.Count).Select(m => m.ManipulationTarget));
+                var request = new ManipulationStatusReq { Count = 2 };
+                request.ManipulationInfo[0] = new ManipulationStatusReq.ManipulationStatusInfoReq { ManipulationTarget = 0x43, SequenceNumber = 2 };
+                request.ManipulationInfo[1] = new ManipulationStatusReq.ManipulationStatusInfoReq { ManipulationTarget = 0x99, SequenceNumber = 1 };
+                Assert.Equal(new byte[] { 1, 2 }, com.GetRBSManipulationStatus(request).ManipulationStatus.Take(2).Select(s => s.Status));
                 Assert.True(com.StopRbsManipulation());
                 Assert.Equal(ManipulationState.Inactive, com.IsRbsManipulationActive());
+                Assert.Equal(0, com.GetRBSActiveManipulations().Count);
                 Assert.Throws<ArgumentNullException>(() => com.SaveRbsManipulation(null));
 
                 ulong first = com.AddRbsManipulation64(new Manipulation64()).Value;
@@ -175,7 +184,15 @@ namespace FirmwareUpdater.Tests
                 Assert.True(com.ChangePDU(1, 1, new byte[] { 1 }));
                 Assert.True(com.ChangeMsg(BusTypes.CAN, 1, 0x10, 0, new byte[] { 1 }));
                 Assert.True(com.ChangeControl(1, 1, new byte[] { 1 }));
-                Assert.NotNull(com.GetRBSVersion());
+                Assert.Equal(new Version(3, 1, 0, 27), com.GetRBSVersion());
+
+                Assert.Equal(new[] { BusTypes.CAN, BusTypes.CAN, BusTypes.FlexRay, BusTypes.FlexRay, BusTypes.FlexRay }, com.GetRBSStatus().Channels.Select(c => c.ChannelType).ToArray());
+                Assert.Equal(OffsetStates.NotUsed, com.GetRbsFrOffsetControlStates().Single(s => s.ChannelId == 5).OffsetState);
+                var change = new RbsChannelAppTypeList();
+                change.AddAppChange(2, (byte)AppType.Analyzer);
+                change.AddAppChange(9, (byte)AppType.Analyzer);
+                Assert.Equal(2, com.ChangeRBSApplicationType(change).RbsChannelAppTypes.Single().ChannelNr);
+                Assert.Equal(AppTypes.Analysing, com.GetRbsChannesConfigs().ChannelInfos.Single(c => c.ChannelNr == 2).AppType);
             }
         }
 
@@ -253,7 +270,8 @@ namespace FirmwareUpdater.Tests
                 Assert.True(com.ReadProdTestMemory(out var read));
                 Assert.Equal(2, read.Index);
                 Assert.Equal(memory.Buffer, read.Buffer);
-                Assert.True(com.GetEnvironmentTestNumberOfTestcases(out _));
+                Assert.True(com.GetEnvironmentTestNumberOfTestcases(out uint testcases));
+                Assert.Equal((uint)NativeDatatypes.NUMBER_OF_ENVTEST_TESTCASES, testcases);
             }
         }
     }

@@ -5,10 +5,12 @@
  * address and port are not the unit's answers Timeout, and what a set request stores, the
  * matching get returns for the life of the process.
  */
+#include <inttypes.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <time.h>
 #include <arpa/inet.h>
 
 enum { Ok = 0, Failed = 1, InvalidHandle = 2, InvalidParameter = 3, NullPointer = 4, Timeout = 5 };
@@ -64,6 +66,28 @@ typedef struct
     uint16_t FCSTDDATE, FCEXTDATE;
 } COM_LicenseConfig;
 
+typedef struct { uint16_t Major, Minor, Patch, Build; } COM_ExtendedVersion;
+typedef struct { uint8_t OS, RBS, GW, LOG, ANA, TST, STR; uint32_t SWID_LOW, SWID_HIGH; } COM_SwConfig;
+typedef struct { int32_t FPGAType; COM_Version Version; int32_t FPGAType_Needed; COM_Version Version_Needed; } COM_FpgaInfo;
+typedef struct { uint32_t FPGACounter; COM_FpgaInfo FPGAInfo[255]; } COM_FPGAConfig;
+
+typedef struct
+{
+    uint8_t ChannelNr, ChannelID;
+    int32_t BusType, TinyType, DeviceType;
+    uint8_t DeviceCount, DeviceChannel, LinkedChannelNr, Sleep, Wakeup, Termination, TimeStampSource, AppType,
+            AnalysingSupport, SlotId, Empty;
+} COM_Channel_Info;
+
+typedef struct { uint8_t InfoCount, Empty; COM_Channel_Info Channel_Infos[255]; } COM_ChannelConfig;
+typedef struct { uint8_t SlotIndex, Reserved1; int16_t DeviceType; uint8_t Reserved2, ProjectCompatibility; int16_t Empty16[4]; } COM_SlotInfo;
+typedef struct { uint8_t Count, Empty; COM_SlotInfo SlotInfo[16]; } COM_SlotsInfos;
+typedef struct { char Id[32]; char DisplayName[32]; uint64_t Size, UsedSize; } COM_MountPointInfo;
+typedef struct { uint16_t InfoCount; COM_MountPointInfo MountPointInfos[255]; } COM_MountPointInfos;
+typedef struct { uint8_t Type, Updatable, Reserved, Partition, FirmwareVersionRelease, FirmwareVersionUpdate, FirmwareVersionMinor, FirmwareVersionMajor; } COM_WifiInfo;
+typedef struct { uint8_t ChannelNr, ChannelID; int32_t OffsetState; uint8_t Empty; } COM_OffsetControlState;
+typedef struct { uint8_t StateCount, Empty; COM_OffsetControlState OffsetControlStates[255]; } COM_OffsetControlStates;
+
 typedef struct
 {
     char address[64];
@@ -88,6 +112,18 @@ static struct
     int fpgaCount;
     Application applications[MAX_IMAGES];
     int applicationCount;
+    COM_Version analyzerVersion;
+    COM_ExtendedVersion rbsVersion;
+    COM_Version loggingVersion;
+    COM_SwConfig software;
+    COM_LicenseConfig license;
+    COM_FPGAConfig fpgaConfig;
+    COM_ChannelConfig channels;
+    COM_SlotsInfos slots;
+    COM_MountPointInfos mounts;
+    COM_WifiInfo wifi;
+    COM_OffsetControlStates offsetStates;
+    int32_t applicationState;
 } unit;
 
 static COM_Version parse_version(const char *text)
@@ -159,6 +195,75 @@ static int load_unit(void)
             application->type = (int)strtol(value, &value, 10);
             application->version = parse_version(trim(value));
         }
+        else if (strcmp(key, "analyzer_version") == 0)
+            unit.analyzerVersion = parse_version(value);
+        else if (strcmp(key, "rbs_version") == 0)
+            sscanf(value, "%hu.%hu.%hu.%hu", &unit.rbsVersion.Major, &unit.rbsVersion.Minor, &unit.rbsVersion.Patch, &unit.rbsVersion.Build);
+        else if (strcmp(key, "logging_version") == 0)
+            unit.loggingVersion = parse_version(value);
+        else if (strcmp(key, "software") == 0)
+        {
+            /* The flags are the record's leading bytes, in order. */
+            for (uint8_t *flag = &unit.software.OS; flag <= &unit.software.STR; flag++)
+                *flag = (uint8_t)strtoul(value, &value, 10);
+        }
+        else if (strcmp(key, "software_id") == 0)
+        {
+            uint64_t id = strtoull(value, NULL, 10);
+            unit.software.SWID_LOW = (uint32_t)id;
+            unit.software.SWID_HIGH = (uint32_t)(id >> 32);
+        }
+        else if (strcmp(key, "license") == 0)
+        {
+            /* The counts and flags are the record's leading bytes, in order; the two dates follow. */
+            for (uint8_t *field = &unit.license.FlexRay; field <= &unit.license.FCEXT; field++)
+                *field = (uint8_t)strtoul(value, &value, 10);
+            unit.license.FCSTDDATE = (uint16_t)strtoul(value, &value, 10);
+            unit.license.FCEXTDATE = (uint16_t)strtoul(value, &value, 10);
+        }
+        else if (strcmp(key, "fpga_config") == 0 && unit.fpgaConfig.FPGACounter < 255)
+        {
+            COM_FpgaInfo *info = &unit.fpgaConfig.FPGAInfo[unit.fpgaConfig.FPGACounter++];
+            char version[32] = "", needed[32] = "";
+            sscanf(value, "%d %31s %d %31s", &info->FPGAType, version, &info->FPGAType_Needed, needed);
+            info->Version = parse_version(version);
+            info->Version_Needed = parse_version(needed);
+        }
+        else if (strcmp(key, "channel") == 0 && unit.channels.InfoCount < 255)
+        {
+            COM_Channel_Info *channel = &unit.channels.Channel_Infos[unit.channels.InfoCount++];
+            sscanf(value, "%hhu %hhu %d %hhu %hhu %hhu %hhu %hhu %hhu", &channel->ChannelNr, &channel->ChannelID, &channel->BusType,
+                   &channel->Sleep, &channel->Wakeup, &channel->Termination, &channel->TimeStampSource, &channel->AppType, &channel->SlotId);
+        }
+        else if (strcmp(key, "slot") == 0 && unit.slots.Count < 16)
+        {
+            COM_SlotInfo *slot = &unit.slots.SlotInfo[unit.slots.Count++];
+            sscanf(value, "%hhu %hd %hhu", &slot->SlotIndex, &slot->DeviceType, &slot->ProjectCompatibility);
+        }
+        else if (strcmp(key, "mount") == 0 && unit.mounts.InfoCount < 255)
+        {
+            COM_MountPointInfo *mount = &unit.mounts.MountPointInfos[unit.mounts.InfoCount++];
+            int nameStart = 0;
+            sscanf(value, "%31s %" SCNu64 " %" SCNu64 " %n", mount->Id, &mount->Size, &mount->UsedSize, &nameStart);
+            snprintf(mount->DisplayName, sizeof(mount->DisplayName), "%s", value + nameStart);
+        }
+        else if (strcmp(key, "wifi") == 0)
+        {
+            char version[32] = "";
+            sscanf(value, "%hhu %hhu %hhu %31s", &unit.wifi.Type, &unit.wifi.Updatable, &unit.wifi.Partition, version);
+            COM_Version firmware = parse_version(version);
+            unit.wifi.FirmwareVersionMajor = firmware.Major;
+            unit.wifi.FirmwareVersionMinor = firmware.Minor;
+            unit.wifi.FirmwareVersionUpdate = firmware.Patch;
+            unit.wifi.FirmwareVersionRelease = firmware.Build;
+        }
+        else if (strcmp(key, "offset_control") == 0 && unit.offsetStates.StateCount < 255)
+        {
+            COM_OffsetControlState *state = &unit.offsetStates.OffsetControlStates[unit.offsetStates.StateCount++];
+            sscanf(value, "%hhu %hhu %d", &state->ChannelNr, &state->ChannelID, &state->OffsetState);
+        }
+        else if (strcmp(key, "application_state") == 0)
+            unit.applicationState = atoi(value);
     }
 
     fclose(file);
@@ -289,10 +394,119 @@ int COM_GetApplicationsVersionReq(void *comHandle, COM_ApplicationsVersion *resp
     return Ok;
 }
 
-int COM_GetLicenseConfigReq(void *comHandle, COM_LicenseConfig *licenseConfig)
+/* The unit's own reads answer what its file holds. */
+#define UNIT_READ(name, type, field) int name(void *comHandle, type *reply) { CHECK(comHandle); *reply = unit.field; return Ok; }
+
+UNIT_READ(COM_AnalyzerVersionReq, COM_Version, analyzerVersion)
+UNIT_READ(COM_GetRBSVersionReq, COM_ExtendedVersion, rbsVersion)
+UNIT_READ(COM_GetLoggingVersionReq, COM_Version, loggingVersion)
+UNIT_READ(COM_GetSwConfigReq, COM_SwConfig, software)
+UNIT_READ(COM_GetLicenseConfigReq, COM_LicenseConfig, license)
+UNIT_READ(COM_GetFPGAConfigReq, COM_FPGAConfig, fpgaConfig)
+UNIT_READ(COM_GetRBSChannelsInfoReq, COM_ChannelConfig, channels)
+UNIT_READ(COM_GetSlotInfosReq, COM_SlotsInfos, slots)
+UNIT_READ(COM_GetFileSystemMountStatesReq, COM_MountPointInfos, mounts)
+UNIT_READ(COM_GetWifiInfoReq, COM_WifiInfo, wifi)
+UNIT_READ(COM_GetRBSFROffsetControlStatesReq, COM_OffsetControlStates, offsetStates)
+
+enum { ApplicationRunning = 4, BusActive = 2, BusDeactive = 3 };
+
+typedef struct { int32_t Application; uint8_t NumberOfBus; int32_t Bus[255]; } COM_Status;
+
+/* Each of the unit's channels is a bus, active while the application runs. */
+int COM_StatusReq(void *comHandle, COM_Status *status)
 {
     CHECK(comHandle);
-    memset(licenseConfig, 0, sizeof(*licenseConfig));
+    memset(status, 0, sizeof(*status));
+    status->Application = unit.applicationState;
+    status->NumberOfBus = unit.channels.InfoCount;
+    for (int i = 0; i < unit.channels.InfoCount; i++)
+        status->Bus[i] = unit.applicationState == ApplicationRunning ? BusActive : BusDeactive;
+    return Ok;
+}
+
+typedef struct
+{
+    int32_t State;
+    uint8_t NumberOfChannels;
+    struct { uint8_t ChannelId; int32_t ChannelType; uint8_t DeadLineViolationOverflow; uint16_t DeadlineViolations, SkippedFrames; } Channels[255];
+} COM_RBS_Status;
+
+int COM_GetRBSStatusReq(void *comHandle, COM_RBS_Status *rbsStatus)
+{
+    CHECK(comHandle);
+    memset(rbsStatus, 0, sizeof(*rbsStatus));
+    rbsStatus->State = unit.applicationState;
+    rbsStatus->NumberOfChannels = unit.channels.InfoCount;
+    for (int i = 0; i < unit.channels.InfoCount; i++)
+    {
+        rbsStatus->Channels[i].ChannelId = unit.channels.Channel_Infos[i].ChannelID;
+        rbsStatus->Channels[i].ChannelType = unit.channels.Channel_Infos[i].BusType;
+    }
+    return Ok;
+}
+
+typedef struct { uint8_t ChannelId; int32_t BusType; int32_t TimestampBase; uint8_t ConfigurationPayload[1440]; } COM_ConfigureChannel;
+
+/* The timestamp type is the channel's timestamp source plus one; a channel that the unit lacks
+ * gives Error (0). */
+int COM_AnalyzerConfigureChannelReq(void *comHandle, COM_ConfigureChannel configureChannel, int32_t *timestampType)
+{
+    CHECK(comHandle);
+    *timestampType = 0;
+    for (int i = 0; i < unit.channels.InfoCount; i++)
+        if (unit.channels.Channel_Infos[i].ChannelID == configureChannel.ChannelId)
+            *timestampType = unit.channels.Channel_Infos[i].TimeStampSource + 1;
+    return Ok;
+}
+
+typedef struct { uint8_t ChannelNr, AppType; uint16_t Empty; } COM_ChannelAppType;
+typedef struct { uint8_t ChangeCount, Empty; COM_ChannelAppType ChannelAppTypes[255]; } COM_ChannelAppTypes;
+
+/* Applies each change to the unit's channel of that number and answers with the changes applied. */
+int COM_ChangeRBSApplicationTypeReq(void *comHandle, const COM_ChannelAppTypes *request, COM_ChannelAppTypes *response)
+{
+    CHECK(comHandle);
+    memset(response, 0, sizeof(*response));
+    for (int i = 0; i < request->ChangeCount; i++)
+    {
+        for (int c = 0; c < unit.channels.InfoCount; c++)
+        {
+            if (unit.channels.Channel_Infos[c].ChannelNr == request->ChannelAppTypes[i].ChannelNr)
+            {
+                unit.channels.Channel_Infos[c].AppType = request->ChannelAppTypes[i].AppType;
+                response->ChannelAppTypes[response->ChangeCount++] = request->ChannelAppTypes[i];
+                break;
+            }
+        }
+    }
+    return Ok;
+}
+
+/* The clock is this machine's, in the 100 ns ticks since 0001-01-01 that the library reads. */
+typedef struct { int32_t TimeStampLow, TimeStampHigh; } COM_TimeStamp;
+
+static COM_TimeStamp now(void)
+{
+    struct timespec time;
+    clock_gettime(CLOCK_REALTIME, &time);
+    uint64_t ticks = 621355968000000000ull + (uint64_t)time.tv_sec * 10000000ull + (uint64_t)time.tv_nsec / 100;
+    COM_TimeStamp timeStamp = { (int32_t)(uint32_t)ticks, (int32_t)(ticks >> 32) };
+    return timeStamp;
+}
+
+int COM_TimeStampReq(void *comHandle, COM_TimeStamp *timeStamp)
+{
+    CHECK(comHandle);
+    *timeStamp = now();
+    return Ok;
+}
+
+int COM_AnalyzerStartChannelReq(void *comHandle, uint8_t channelId, COM_TimeStamp *timestamp)
+{
+    CHECK(comHandle);
+    (void)channelId;
+    *timestamp = now();
     return Ok;
 }
 
@@ -407,26 +621,16 @@ int COM_SetSlotIndexReq(void *comHandle, uint8_t slotIndex)
     return Ok;
 }
 
-int COM_EnvTestGetNumberOfTestcases(uint32_t *value)
-{
-    (void)value;
-    return Ok;
-}
-
-/* Requests that change nothing that the unit reports back answer Ok and leave their output as
- * the caller passed it. */
+/* Requests that change nothing that the unit reports back answer Ok. */
 #define OK_REQUEST(name) int name(void *comHandle) { return check(comHandle); }
 
-OK_REQUEST(COM_AnalyzerConfigureChannelReq)
 OK_REQUEST(COM_AnalyzerConfigureFilterReq)
 OK_REQUEST(COM_AnalyzerResetAllFiltersReq)
 OK_REQUEST(COM_AnalyzerReceiveMessagesReq)
 OK_REQUEST(COM_AnalyzerMessageContainerToDevice)
 OK_REQUEST(COM_AnalyzerStartReq)
 OK_REQUEST(COM_AnalyzerStopReq)
-OK_REQUEST(COM_AnalyzerVersionReq)
 OK_REQUEST(COM_AnalyzerConfigureReq)
-OK_REQUEST(COM_AnalyzerStartChannelReq)
 OK_REQUEST(COM_AnalyzerStopChannelReq)
 OK_REQUEST(COM_AnalyzerPersistenceControlReq)
 OK_REQUEST(COM_AnalyzerConfigureLoggingReq)
@@ -441,26 +645,10 @@ OK_REQUEST(COM_ChangeControlReq)
 OK_REQUEST(COM_ChangeMsgReq)
 OK_REQUEST(COM_ChangePDUReq)
 OK_REQUEST(COM_ChangeSignalReq)
-OK_REQUEST(COM_ChangeRBSApplicationTypeReq)
-OK_REQUEST(COM_GetSwConfigReq)
-OK_REQUEST(COM_GetFPGAConfigReq)
-OK_REQUEST(COM_TimeStampReq)
-OK_REQUEST(COM_StatusReq)
-OK_REQUEST(COM_GetSlotInfosReq)
-OK_REQUEST(COM_GetLoggingVersionReq)
-OK_REQUEST(COM_GetFileSystemMountStatesReq)
-OK_REQUEST(COM_GetWifiInfoReq)
-OK_REQUEST(COM_GetRBSVersionReq)
-OK_REQUEST(COM_GetRBSStatusReq)
-OK_REQUEST(COM_GetRBSChannelsInfoReq)
-OK_REQUEST(COM_GetRBSFROffsetControlStatesReq)
 OK_REQUEST(COM_RBSEcuControlReq)
 OK_REQUEST(COM_RBSEcuFullControlReq)
 OK_REQUEST(COM_RBSEcuShutdownReq)
-OK_REQUEST(COM_RbsManipulationReq)
 OK_REQUEST(COM_SaveRbsManipulationReq)
-OK_REQUEST(COM_GetRBSManipulationStatusReq)
-OK_REQUEST(COM_GetRBSActiveManipulationsReq)
 OK_REQUEST(COM_ReplayConfigureReq)
 OK_REQUEST(COM_ReplayControlReq)
 
@@ -682,10 +870,19 @@ int COM_GetLoggingActiveReq(void *comHandle, int32_t *loggingActive)
     return Ok;
 }
 
+/* The sequence that COM_RbsManipulationReq sends is kept until a stop or delete clears it; only
+ * the fields that the status requests read are named. */
+typedef struct { uint8_t Before[68]; uint8_t SequenceNumber; uint8_t Between[7]; uint32_t ManipulationTarget; uint8_t After[28]; } COM_RbsManipulation;
+
+static COM_RbsManipulation sequence[255];
+static int sequenceLength;
+
 static int set_manipulation_active(void *comHandle, uint8_t active)
 {
     CHECK(comHandle);
     flags.manipulationActive = active;
+    if (!active)
+        sequenceLength = 0;
     return Ok;
 }
 
@@ -698,6 +895,52 @@ int COM_GetRbsManipulationActiveReq(void *comHandle, uint8_t *isActive)
 {
     CHECK(comHandle);
     *isActive = flags.manipulationActive;
+    return Ok;
+}
+
+int COM_RbsManipulationReq(void *comHandle, COM_RbsManipulation manipulation)
+{
+    CHECK(comHandle);
+    if (sequenceLength == 255)
+        return Failed;
+    sequence[sequenceLength++] = manipulation;
+    return Ok;
+}
+
+/* The status request, its response and the active list share one layout; the response keeps each
+ * entry's status in the byte after its sequence number. */
+typedef struct { uint32_t ManipulationTarget; uint8_t SequenceNumber, Status; uint64_t Empty; } COM_ManipulationEntry;
+typedef struct { uint8_t Count, ReservedU08; int16_t ReservedU16; COM_ManipulationEntry Entries[255]; } COM_ManipulationEntries;
+
+/* Status 1 is active, 0 kept but not started and 2 an entry that the sequence lacks. */
+int COM_GetRBSManipulationStatusReq(void *comHandle, const COM_ManipulationEntries *request, COM_ManipulationEntries *response)
+{
+    CHECK(comHandle);
+    memset(response, 0, sizeof(*response));
+    response->Count = request->Count;
+    for (int i = 0; i < request->Count; i++)
+    {
+        COM_ManipulationEntry *entry = &response->Entries[i];
+        entry->ManipulationTarget = request->Entries[i].ManipulationTarget;
+        entry->SequenceNumber = request->Entries[i].SequenceNumber;
+        entry->Status = 2;
+        for (int k = 0; k < sequenceLength; k++)
+            if (sequence[k].ManipulationTarget == entry->ManipulationTarget && sequence[k].SequenceNumber == entry->SequenceNumber)
+                entry->Status = flags.manipulationActive;
+    }
+    return Ok;
+}
+
+int COM_GetRBSActiveManipulationsReq(void *comHandle, COM_ManipulationEntries *response)
+{
+    CHECK(comHandle);
+    memset(response, 0, sizeof(*response));
+    response->Count = (uint8_t)(flags.manipulationActive ? sequenceLength : 0);
+    for (int i = 0; i < response->Count; i++)
+    {
+        response->Entries[i].ManipulationTarget = sequence[i].ManipulationTarget;
+        response->Entries[i].SequenceNumber = sequence[i].SequenceNumber;
+    }
     return Ok;
 }
 
@@ -724,6 +967,12 @@ int COM_EnvTestStopReq(void *comHandle, COM_EnvTestResult *results)
     CHECK(comHandle);
     (void)results;
     flags.envTestRunning = 0;
+    return Ok;
+}
+
+int COM_EnvTestGetNumberOfTestcases(uint32_t *value)
+{
+    *value = NUMBER_OF_ENVTEST_TESTCASES;
     return Ok;
 }
 
