@@ -283,6 +283,9 @@ static int check(void *comHandle)
 
 #define CHECK(comHandle) do { int checked = check(comHandle); if (checked != Ok) return checked; } while (0)
 
+/* A read that answers a record the stand-in holds. */
+#define READ_REQUEST(name, type, source) int name(void *comHandle, type *reply) { CHECK(comHandle); *reply = source; return Ok; }
+
 int COM_TcpOpen(void **comHandle, const char *destinationIP, uint16_t port)
 {
     if (comHandle == NULL)
@@ -323,12 +326,7 @@ int COM_GetOnlineDevices(const char *broadcastAddress, uint32_t *nrOfDevices, ui
     return Ok;
 }
 
-int COM_GetVersionReq(void *comHandle, COM_Version *version)
-{
-    CHECK(comHandle);
-    *version = unit.firmware;
-    return Ok;
-}
+READ_REQUEST(COM_GetVersionReq, COM_Version, unit.firmware)
 
 int COM_VersionStringReq(void *comHandle, COM_VersionString *versionString)
 {
@@ -395,19 +393,17 @@ int COM_GetApplicationsVersionReq(void *comHandle, COM_ApplicationsVersion *resp
 }
 
 /* The unit's own reads answer what its file holds. */
-#define UNIT_READ(name, type, field) int name(void *comHandle, type *reply) { CHECK(comHandle); *reply = unit.field; return Ok; }
-
-UNIT_READ(COM_AnalyzerVersionReq, COM_Version, analyzerVersion)
-UNIT_READ(COM_GetRBSVersionReq, COM_ExtendedVersion, rbsVersion)
-UNIT_READ(COM_GetLoggingVersionReq, COM_Version, loggingVersion)
-UNIT_READ(COM_GetSwConfigReq, COM_SwConfig, software)
-UNIT_READ(COM_GetLicenseConfigReq, COM_LicenseConfig, license)
-UNIT_READ(COM_GetFPGAConfigReq, COM_FPGAConfig, fpgaConfig)
-UNIT_READ(COM_GetRBSChannelsInfoReq, COM_ChannelConfig, channels)
-UNIT_READ(COM_GetSlotInfosReq, COM_SlotsInfos, slots)
-UNIT_READ(COM_GetFileSystemMountStatesReq, COM_MountPointInfos, mounts)
-UNIT_READ(COM_GetWifiInfoReq, COM_WifiInfo, wifi)
-UNIT_READ(COM_GetRBSFROffsetControlStatesReq, COM_OffsetControlStates, offsetStates)
+READ_REQUEST(COM_AnalyzerVersionReq, COM_Version, unit.analyzerVersion)
+READ_REQUEST(COM_GetRBSVersionReq, COM_ExtendedVersion, unit.rbsVersion)
+READ_REQUEST(COM_GetLoggingVersionReq, COM_Version, unit.loggingVersion)
+READ_REQUEST(COM_GetSwConfigReq, COM_SwConfig, unit.software)
+READ_REQUEST(COM_GetLicenseConfigReq, COM_LicenseConfig, unit.license)
+READ_REQUEST(COM_GetFPGAConfigReq, COM_FPGAConfig, unit.fpgaConfig)
+READ_REQUEST(COM_GetRBSChannelsInfoReq, COM_ChannelConfig, unit.channels)
+READ_REQUEST(COM_GetSlotInfosReq, COM_SlotsInfos, unit.slots)
+READ_REQUEST(COM_GetFileSystemMountStatesReq, COM_MountPointInfos, unit.mounts)
+READ_REQUEST(COM_GetWifiInfoReq, COM_WifiInfo, unit.wifi)
+READ_REQUEST(COM_GetRBSFROffsetControlStatesReq, COM_OffsetControlStates, unit.offsetStates)
 
 enum { ApplicationRunning = 4, BusActive = 2, BusDeactive = 3 };
 
@@ -607,12 +603,7 @@ int COM_UnlockHwReq(void *comHandle, uint8_t hwId)
     return Ok;
 }
 
-int COM_GetSlotIndexReq(void *comHandle, uint8_t *slotIndex)
-{
-    CHECK(comHandle);
-    *slotIndex = state.slotIndex;
-    return Ok;
-}
+READ_REQUEST(COM_GetSlotIndexReq, uint8_t, state.slotIndex)
 
 int COM_SetSlotIndexReq(void *comHandle, uint8_t slotIndex)
 {
@@ -681,12 +672,7 @@ static struct
     int valueCount;
 } settings;
 
-int COM_GetNicConfigReq(void *comHandle, COM_NicConfig *nicConfig)
-{
-    CHECK(comHandle);
-    *nicConfig = settings.nic;
-    return Ok;
-}
+READ_REQUEST(COM_GetNicConfigReq, COM_NicConfig, settings.nic)
 
 int COM_SetNicConfigReq(void *comHandle, COM_NicConfig nicConfig)
 {
@@ -695,12 +681,7 @@ int COM_SetNicConfigReq(void *comHandle, COM_NicConfig nicConfig)
     return Ok;
 }
 
-int COM_GetWifiConfigReq(void *comHandle, COM_WifiConfig *response)
-{
-    CHECK(comHandle);
-    *response = settings.wifi;
-    return Ok;
-}
+READ_REQUEST(COM_GetWifiConfigReq, COM_WifiConfig, settings.wifi)
 
 int COM_SetWifiConfigReq(void *comHandle, const COM_WifiConfig *request)
 {
@@ -709,12 +690,7 @@ int COM_SetWifiConfigReq(void *comHandle, const COM_WifiConfig *request)
     return Ok;
 }
 
-int COM_GetTerminationConfigReq(void *comHandle, COM_TerminationConfig *terminationConfig)
-{
-    CHECK(comHandle);
-    *terminationConfig = settings.termination;
-    return Ok;
-}
+READ_REQUEST(COM_GetTerminationConfigReq, COM_TerminationConfig, settings.termination)
 
 int COM_SetTerminationConfigReq(void *comHandle, COM_TerminationConfig *terminationConfig)
 {
@@ -723,12 +699,7 @@ int COM_SetTerminationConfigReq(void *comHandle, COM_TerminationConfig *terminat
     return Ok;
 }
 
-int COM_GetWakeupSleepConfigReq(void *comHandle, COM_WakeupSleepConfig *wakeupSleepConfig)
-{
-    CHECK(comHandle);
-    *wakeupSleepConfig = settings.wakeupSleep;
-    return Ok;
-}
+READ_REQUEST(COM_GetWakeupSleepConfigReq, COM_WakeupSleepConfig, settings.wakeupSleep)
 
 int COM_SetWakeupSleepConfigReq(void *comHandle, COM_WakeupSleepConfig *wakeupSleepConfig)
 {
@@ -751,12 +722,7 @@ int COM_SetSwSleepConfigReq(void *comHandle, uint8_t enableSwSleep)
     return Ok;
 }
 
-int COM_GetRtcDateTimeReq(void *comHandle, COM_RtcDateTime *response)
-{
-    CHECK(comHandle);
-    *response = settings.rtc;
-    return Ok;
-}
+READ_REQUEST(COM_GetRtcDateTimeReq, COM_RtcDateTime, settings.rtc)
 
 int COM_SetRtcDateTimeReq(void *comHandle, COM_RtcDateTime request)
 {
@@ -765,12 +731,7 @@ int COM_SetRtcDateTimeReq(void *comHandle, COM_RtcDateTime request)
     return Ok;
 }
 
-int COM_GetActiveApplication(void *comHandle, COM_ActiveApplication *response)
-{
-    CHECK(comHandle);
-    *response = settings.activeApplication;
-    return Ok;
-}
+READ_REQUEST(COM_GetActiveApplication, COM_ActiveApplication, settings.activeApplication)
 
 int COM_SetActiveApplication(void *comHandle, COM_ActiveApplication request)
 {
@@ -832,12 +793,7 @@ int COM_ProdTestWriteMemReq(void *comHandle, COM_ProdTestMem prodTestMem)
     return Ok;
 }
 
-int COM_ProdTestReadMemReq(void *comHandle, COM_ProdTestMem *prodTestMem)
-{
-    CHECK(comHandle);
-    *prodTestMem = settings.prodTestMem;
-    return Ok;
-}
+READ_REQUEST(COM_ProdTestReadMemReq, COM_ProdTestMem, settings.prodTestMem)
 
 /* Start and stop keep a flag wherever the API reads it back. */
 
@@ -863,12 +819,7 @@ int COM_LoggingStopAllReq(void *comHandle)
     return Ok;
 }
 
-int COM_GetLoggingActiveReq(void *comHandle, int32_t *loggingActive)
-{
-    CHECK(comHandle);
-    *loggingActive = flags.loggingActive;
-    return Ok;
-}
+READ_REQUEST(COM_GetLoggingActiveReq, int32_t, flags.loggingActive)
 
 /* The sequence that COM_RbsManipulationReq sends is kept until a stop or delete clears it; only
  * the fields that the status requests read are named. */
@@ -891,12 +842,7 @@ int COM_StartRbsManipulationCyclicReq(void *comHandle) { return set_manipulation
 int COM_StopRbsManipulationReq(void *comHandle) { return set_manipulation_active(comHandle, 0); }
 int COM_DeleteRbsManipulationReq(void *comHandle) { return set_manipulation_active(comHandle, 0); }
 
-int COM_GetRbsManipulationActiveReq(void *comHandle, uint8_t *isActive)
-{
-    CHECK(comHandle);
-    *isActive = flags.manipulationActive;
-    return Ok;
-}
+READ_REQUEST(COM_GetRbsManipulationActiveReq, uint8_t, flags.manipulationActive)
 
 int COM_RbsManipulationReq(void *comHandle, COM_RbsManipulation manipulation)
 {
@@ -1309,9 +1255,4 @@ int COM_ReplayStreamContainerSendReq(void *comHandle)
     return Ok;
 }
 
-int COM_ReplayStatisticsReq(void *comHandle, COM_ReplayStatistics *statistics)
-{
-    CHECK(comHandle);
-    *statistics = replay;
-    return Ok;
-}
+READ_REQUEST(COM_ReplayStatisticsReq, COM_ReplayStatistics, replay)
