@@ -3,9 +3,11 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
+using Sytavio.FlexConfig.FirmwareUpdate.Model;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -129,6 +131,24 @@ namespace FirmwareUpdater.Tests
             });
             Environment.SetEnvironmentVariable("SYTAVIO_DEVICE", file);
             return folder;
+        }
+
+        /// <summary>
+        /// Runs the action with the package read from the stream in place of the embedded one.
+        /// </summary>
+        internal static void WithPackage(Stream package, Action action)
+        {
+            var field = typeof(FwPackage).GetField("<FirmwarePackage>k__BackingField", BindingFlags.NonPublic | BindingFlags.Static);
+            object embedded = field.GetValue(null);
+            field.SetValue(null, new FirmwarePackage(package));
+            try
+            {
+                action();
+            }
+            finally
+            {
+                field.SetValue(null, embedded);
+            }
         }
 
         /// <summary>

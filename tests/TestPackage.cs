@@ -12,6 +12,15 @@ namespace FirmwareUpdater.Tests
     /// </summary>
     internal static class TestPackage
     {
+        /// <summary>
+        /// An FL3X System-XS 0A01-01 with an FPGA image and an external update that has no version.
+        /// </summary>
+        internal const string ExternalUpdateWithoutVersion = @"<UpdateInfo><Version>1</Version><Updates><Update>
+<SupportedDevices><SupportedDevice><Type>FL3X System-XS</Type><Revision>0A01-01</Revision></SupportedDevice></SupportedDevices>
+<UpdateFiles><UpdateFile Cmd=""DownloadFpga"" Version=""5.1.0.0"">fpga.bin</UpdateFile></UpdateFiles>
+<ExternalUpdates><ExternalUpdate><Message>Use the installer</Message></ExternalUpdate></ExternalUpdates>
+</Update></Updates></UpdateInfo>";
+
         internal static string Password => (string)typeof(FirmwarePackage)
             .GetField("FwFilePassword", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 

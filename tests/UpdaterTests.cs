@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
@@ -68,6 +69,17 @@ namespace FirmwareUpdater.Tests
                     Assert.Equal("no update available for the connected device", Message(window));
                     Assert.False(Gui.Find<Control>(window, "tableLayoutVersions").Visible);
                 }
+
+                Gui.UseUnit();
+                Gui.WithPackage(new MemoryStream(new byte[] { 1, 2, 3 }), () =>
+                {
+                    using (var window = Open("127.0.0.1"))
+                    {
+                        Assert.StartsWith("Could not load the firmware package", Gui.Console(window));
+                        Assert.Equal("no update available for the connected device", Message(window));
+                        Assert.True(Gui.Find<Control>(window, "buttonConnect").Enabled);
+                    }
+                });
             });
         }
 
@@ -182,6 +194,15 @@ namespace FirmwareUpdater.Tests
                     Assert.Equal("6.0.0.0", Text(window, "labelNewFirmwareVersion"));
                     Assert.Equal(new[] { "The system firmware of this unit is updated with the system installer.", "https://example.com/downloads/system-xs", "Version: 6.0.0.0" }, notice);
                 }
+
+                Gui.UseUnit(hardwareType: 28, fpga: "5.1.0.0", firmware: "5.0.0.0", applicationType: 2);
+                Gui.WithPackage(TestPackage.Build(TestPackage.ExternalUpdateWithoutVersion, new Dictionary<string, byte[]>()), () =>
+                {
+                    using (var window = Open("127.0.0.1"))
+                    {
+                        Assert.Equal("connected device is up to date", Message(window));
+                    }
+                });
             });
         }
     }

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using BrightIdeasSoftware;
+using Sytavio.FlexConfig.FirmwareUpdate.Model;
 using Sytavio.Gui.Dialogs;
 using Xunit;
 
@@ -75,8 +78,7 @@ namespace FirmwareUpdater.Tests
                 {
                     window.Show();
                     string[][] rows = null;
-                    Gui.OnDialog<UpdateFilesWindow>(dialog => rows = Gui.Find<ObjectListView>(dialog, "objectListView").Items.Cast<ListViewItem>()
-                        .Select(item => item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(sub => sub.Text).ToArray()).ToArray());
+                    Gui.OnDialog<UpdateFilesWindow>(dialog => rows = Rows(dialog));
 
                     ClickMenu(window, "availableUpdatesToolStripMenuItem");
 
@@ -88,6 +90,15 @@ namespace FirmwareUpdater.Tests
                         new[] { "FL3X Device-S", "0A01-01", "1.6.0.0", "2.5.0.0", "", "1.2.0.0" },
                         new[] { "FL3X System-XS", "0A01-01", "5.1.0.0", "", "6.0.0.0", "" }
                     }, rows);
+                }
+
+                using (var dialog = new UpdateFilesWindow())
+                {
+                    dialog.FillTreeView(new FirmwarePackage(TestPackage.Build(TestPackage.ExternalUpdateWithoutVersion, new Dictionary<string, byte[]>())));
+                    Assert.Equal(new[] { new[] { "FL3X System-XS", "0A01-01", "5.1.0.0", "", "", "" } }, Rows(dialog));
+
+                    dialog.FillTreeView(new FirmwarePackage(new MemoryStream(new byte[] { 1, 2, 3 })));
+                    Assert.Empty(Rows(dialog));
                 }
             });
         }
@@ -119,6 +130,12 @@ namespace FirmwareUpdater.Tests
             Assert.Equal(new Version(2, 4, 0, 0), FwPackage.FpgaUpdateVersion("FL3X Device-L", "0A02-01"));
             Assert.Equal(new Version(1, 2, 0, 0), FwPackage.PreloaderUpdateVersion("FL3X Device-S", "0A01-01"));
             Assert.Null(FwPackage.PreloaderUpdateVersion("FL3X Device-L", "0A01-01"));
+        }
+
+        private static string[][] Rows(Form dialog)
+        {
+            return Gui.Find<ObjectListView>(dialog, "objectListView").Items.Cast<ListViewItem>()
+                .Select(item => item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(sub => sub.Text).ToArray()).ToArray();
         }
 
         private static void ClickMenu(Form window, string name)

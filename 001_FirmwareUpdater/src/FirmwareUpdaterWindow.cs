@@ -123,7 +123,7 @@ namespace FirmwareUpdater
 
             this.ClearUiFields();
 
-            if (FwPackage.FirmwarePackage != null)
+            if (FwPackage.FirmwarePackage?.UpdateInfo != null)
                 this.consoleControl.WriteLine("Finished loading FW-Update.fwpack");
             else
                 this.consoleControl.WriteLine("Could not load the firmware package");
@@ -164,7 +164,7 @@ namespace FirmwareUpdater
         private void FirmwareUpdaterWindow_Load(object sender, EventArgs e)
         {
             FirmwarePackage firmwarePackage = FwPackage.FirmwarePackage;
-            if (firmwarePackage != null)
+            if (firmwarePackage?.UpdateInfo != null)
                 this.Text = $"Firmware Updater {this.assemblyInfo.Version} (FwPack {firmwarePackage.UpdateInfo.Version})";
 
             // Starts the background connection only; the form stays responsive while the unit is
@@ -378,7 +378,7 @@ namespace FirmwareUpdater
             // Every comparable component is at least the package version, including any external
             // firmware update, so the unit counts as current.
             if ((this.connectedDeviceFpgaVersion == null || this.updateFpgaVersion == null || this.connectedDeviceFpgaVersion >= this.updateFpgaVersion) &&
-                ((this.connectedDeviceFirmwareVersion == null || this.updateFirmwareVersion == null || this.connectedDeviceFirmwareVersion >= this.updateFirmwareVersion) && (this.externalFirmwareUpdate == null || (this.connectedDeviceFirmwareVersion >= Version.Parse(this.externalFirmwareUpdate.Version)))) &&
+                ((this.connectedDeviceFirmwareVersion == null || this.updateFirmwareVersion == null || this.connectedDeviceFirmwareVersion >= this.updateFirmwareVersion) && (this.externalFirmwareUpdate == null || this.externalFirmwareUpdate.Version == null || (this.connectedDeviceFirmwareVersion >= Version.Parse(this.externalFirmwareUpdate.Version)))) &&
                 (this.connectedDevicePreloaderVersion == null || this.updatePreloaderVersion == null || this.connectedDevicePreloaderVersion >= this.updatePreloaderVersion))
             {
                 this.mainControl.SetVersionVisibility(true);
@@ -393,8 +393,8 @@ namespace FirmwareUpdater
             // about them whenever an update is reported as available.
             if (this.externalFirmwareUpdate != null)
             {
-                ExternalUpdateDialog dialog = new ExternalUpdateDialog(this.externalFirmwareUpdate);
-                dialog.ShowDialog();
+                using (ExternalUpdateDialog dialog = new ExternalUpdateDialog(this.externalFirmwareUpdate))
+                    dialog.ShowDialog();
             }
         }
 

@@ -58,7 +58,7 @@ namespace FirmwareUpdater
             {
                 foreach (var update1 in update.ExternalUpdates)
                 {
-                    ExternalFirmwareVersion = AppendString(ExternalFirmwareVersion, update1.Version.ToString(), "; ");
+                    ExternalFirmwareVersion = AppendString(ExternalFirmwareVersion, update1.Version, "; ");
                 }
 
                 foreach (var update1 in update.UpdateFiles)
@@ -129,7 +129,7 @@ namespace FirmwareUpdater
         {
             var updates = new List<DeviceUpdateObject>();
 
-            foreach (var update in firmwarePackageReader.UpdateInfo.Updates)
+            foreach (var update in firmwarePackageReader.UpdateInfo?.Updates ?? new List<Update>())
             {
                 foreach (var supportedDevice in update.SupportedDevices)
                 {

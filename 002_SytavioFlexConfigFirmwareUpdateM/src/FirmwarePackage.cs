@@ -129,10 +129,13 @@ namespace Sytavio.FlexConfig.FirmwareUpdate.Model
 
         /// <summary>
         /// Type and Revision must both match by exact, case-sensitive equality; the first matching
-        /// Update wins even if a later one lists the device too, and null means no Update lists it.
+        /// Update wins even if a later one lists the device too, and null means no Update lists it or
+        /// the package did not load.
         /// </summary>
         private System.Collections.Generic.List<UpdateFile> GetUpdateFiles(string deviceType, string deviceRevision)
         {
+            if (UpdateInfo == null)
+                return null;
             foreach (var update in UpdateInfo.Updates)
                 foreach (var device in update.SupportedDevices)
                     if (device.Type == deviceType && device.Revision == deviceRevision)
@@ -142,6 +145,8 @@ namespace Sytavio.FlexConfig.FirmwareUpdate.Model
         
         private System.Collections.Generic.List<ExternalUpdate> GetExternalUpdates(string deviceType, string deviceRevision)
         {
+            if (UpdateInfo == null)
+                return null;
             foreach (var update in UpdateInfo.Updates)
                 foreach (var device in update.SupportedDevices)
                     if (device.Type == deviceType && device.Revision == deviceRevision)
