@@ -82,6 +82,7 @@ namespace FirmwareUpdater.Tests
                 Assert.True(com.AnalyzerConfig(new AnalyzerConfiguration { DataInterval = 10, TargetPort = 4000 }));
                 Assert.True(com.AnalyzerConfigureChannel(new ChannelConfigurationCAN { ChannelId = 1, BusType = BusTypes.CAN, Baudrate = CANBaudrate.KBit500 }, out var timestampType));
                 Assert.Equal(TimestampType.Hardware, timestampType);
+                Assert.True(com.AnalyzerConfigureChannel(new ChannelConfigurationETH { ChannelId = 3, BusType = BusTypes.ETH }, out _));
                 Assert.True(com.AnalyzerConfigureFilter(new FilterConfigurationCAN { ChannelId = 1, BusType = BusTypes.CAN }));
                 Assert.True(com.AnalyzerResetAllFilters(BusTypes.CAN, 1));
                 Assert.True(com.AnalyzerStart(4000));
@@ -90,8 +91,13 @@ namespace FirmwareUpdater.Tests
                 Assert.True(com.AnalyzerSendMessage(new SendCANMessageConfiguration { ChannelId = 1, BusType = BusTypes.CAN, ID = 7, DLC = 1 }));
                 var container = new Container();
                 container.AddMessage(new ContainedMessageCAN { ID = 5, DLC = 0 });
+                var uds = new ContainedMessageUDS { Data = new byte[] { 0x22, 0xF1 } };
+                uds.Data = null;
+                container.AddMessage(uds);
                 Assert.True(com.AnalyzerMessageContainerToDevice(container));
                 Assert.True(com.AnalyzerReceiveMessages());
+                var canFd = new SendCANFDMessageConfiguration { ChannelId = 1, BusType = BusTypes.CAN_FD, DLC = 15, Data = Enumerable.Range(0, 64).Select(i => (byte)i).ToArray() };
+                Assert.Equal(canFd.Data, canFd.ToByteArray().Skip(8));
                 Assert.True(com.AnalyzerPersistenceControl(default(PersistenceCommand)));
                 Assert.True(com.ConfigureLogging(new LoggingConfiguration { ChannelID = 1 }, "run", "logs"));
                 Assert.True(com.ConfigureDiagnostic(new DiagnosticConfiguration { Channel = 1, ChannelType = BusTypes.CAN }));
@@ -149,9 +155,10 @@ namespace FirmwareUpdater.Tests
                 Assert.True(com.RBSServiceState(service).IsReady);
                 com.RBSServiceControl(service, false);
                 Assert.True(com.RBSServiceState(service).IsStopped);
+                Assert.Contains("Subscribed Event Group IDs (0): ", new RbsServiceStateInfo().ToString());
                 Assert.Null(com.RBSServiceState(new RBSServiceControl { Channel = 9 }));
 
-                Assert.True(com.StartRbsManipulation(new[] { new Manipulation { ManipulationTarget = 0x42 }, new Manipulation { ManipulationTarget = 0x43 } }, false));
+                Assert.True(com.StartRbsManipulation(new[] { new Manipulation { ManipulationTarget = 0x42, ManipulationValue1 = -5 }, new Manipulation { ManipulationTarget = 0x43 } }, false));
                 Assert.Equal(ManipulationState.Active, com.IsRbsManipulationActive());
                 var active = com.GetRBSActiveManipulations();
                 Assert.Equal(new[] { 0x42u, 0x43u }, active.ManipulationsInfo.Take(active.Count).Select(m => m.ManipulationTarget));
@@ -159,13 +166,16 @@ namespace FirmwareUpdater.Tests
                 request.ManipulationInfo[0] = new ManipulationStatusReq.ManipulationStatusInfoReq { ManipulationTarget = 0x43, SequenceNumber = 2 };
                 request.ManipulationInfo[1] = new ManipulationStatusReq.ManipulationStatusInfoReq { ManipulationTarget = 0x99, SequenceNumber = 1 };
                 Assert.Equal(new byte[] { 1, 2 }, com.GetRBSManipulationStatus(request).ManipulationStatus.Take(2).Select(s => s.Status));
+                var processed = new ManipulationStatusRes { Count = 1 };
+                processed.ManipulationStatus[0].Status = 3;
+                Assert.EndsWith("[Manipulation Status: 3]", processed.ToString());
                 Assert.True(com.StopRbsManipulation());
                 Assert.Equal(ManipulationState.Inactive, com.IsRbsManipulationActive());
                 Assert.Equal(0, com.GetRBSActiveManipulations().Count);
                 Assert.Throws<ArgumentNullException>(() => com.SaveRbsManipulation(null));
 
                 ulong first = com.AddRbsManipulation64(new Manipulation64()).Value;
-                ulong second = com.AddRbsManipulation64(new Manipulation64()).Value;
+                ulong second = com.AddRbsManipulation64(new Manipulation64 { ManipulationValue1 = -5 }).Value;
                 Assert.True(second > first);
                 var started = com.AddAndStartRbsManipulation64(new[] { new Manipulation64() }, true).ToList();
                 Assert.Equal(new[] { first }, com.StartRbsManipulation64(new[] { first }));

@@ -18,7 +18,7 @@ namespace Sytavio.Hardware.Communications
         public byte MAC_Address_05 { get; set; }
         public byte MAC_Address_06 { get; set; }
         public byte VLAN_Count { get; set; }
-        public ushort[] VLANs { get; set; }
+        public ushort[] VLANs { get; set; } = new ushort[0];
         #endregion
 
         #region public

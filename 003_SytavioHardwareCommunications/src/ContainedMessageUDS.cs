@@ -84,6 +84,12 @@ namespace Sytavio.Hardware.Communications
                     Marshal.FreeHGlobal(this.DataPtr);
                 }
 
+                if (value == null)
+                {
+                    this.DataPtr = System.IntPtr.Zero;
+                    return;
+                }
+
                 this.DataPtr = Marshal.AllocHGlobal(value.Length);
                 Marshal.Copy(value, 0, this.DataPtr, value.Length);
             }

@@ -129,10 +129,10 @@ namespace Sytavio.Hardware.Communications
             sb.AppendLine(String.Format(CultureInfo.InvariantCulture, "Totally Subscribed: {0}", this.IsTotallySubscribed));
 
             sb.AppendLine(String.Format(CultureInfo.InvariantCulture, "Subscribed Event Group IDs ({0}): {1}",
-                this.SubscribedEventGroupCount, String.Join(",", this.SubscribedEventGroupIDs)));
+                this.SubscribedEventGroupCount, String.Join(",", this.SubscribedEventGroupIDs ?? Enumerable.Empty<UInt16>())));
 
             sb.AppendLine(String.Format(CultureInfo.InvariantCulture, "Not Subscribed Event Group IDs ({0}): {1}",
-                this.NotSubscribedEventGroupCount, String.Join(",", this.NotSubscribedEventGroupIDs)));
+                this.NotSubscribedEventGroupCount, String.Join(",", this.NotSubscribedEventGroupIDs ?? Enumerable.Empty<UInt16>())));
 
             return sb.ToString();
         }

@@ -73,7 +73,7 @@ namespace Sytavio.Hardware.Communications
                 .Concat(BitConverter.GetBytes(Ex))
                 .Concat(BitConverter.GetBytes(FD))
                 .Concat(BitConverter.GetBytes(BRS))
-                .Concat(Data.Take(DLC)).ToArray();
+                .Concat(Data.Take(DLC <= 8 ? DLC : new[] { 12, 16, 20, 24, 32, 48, 64 }[DLC - 9])).ToArray();
         }
 
         /// <summary>

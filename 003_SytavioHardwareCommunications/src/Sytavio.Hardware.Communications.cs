@@ -934,7 +934,7 @@ namespace Sytavio.Hardware.Communications
 
 		public struct COM_VersionString
 		{
-			[MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.AnsiBStr)]
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)]
 			public Char[] VersionString;
 		}
 
@@ -1024,7 +1024,7 @@ namespace Sytavio.Hardware.Communications
             public byte DhcpEnable;
             public UInt32 AccessPointAddr;
             public UInt32 NetmaskAddr;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32, ArraySubType = UnmanagedType.AnsiBStr)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
             public Char[] Ssid;
             public byte BroadcastSsid;
             public byte Reserved1;
@@ -1038,11 +1038,11 @@ namespace Sytavio.Hardware.Communications
             public byte ChannelAutoselect;
             public byte Channel;
             public UInt32 SignalPower;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2, ArraySubType = UnmanagedType.AnsiBStr)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
             public Char[] CountryCode;
             public byte PassphraseLength;
             public byte Reserved2;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 64, ArraySubType = UnmanagedType.AnsiBStr)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
             public Char[] Passphrase;
         }
 
@@ -1390,7 +1390,7 @@ namespace Sytavio.Hardware.Communications
 			public UInt32 PostLoggingRange;
 			[MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.U1)]
 			public Byte[] ReservedArray;
-			[MarshalAs(UnmanagedType.ByValArray, SizeConst = 512, ArraySubType = UnmanagedType.AnsiBStr)]
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst = 512)]
 			public Char[] StringArray;
 		}
 

@@ -334,9 +334,9 @@ namespace Sytavio.Hardware.Communications.Rbs
             }
             else
             {
-                comManipulation.ManipulationValue1 = Convert.ToUInt64(this.manipulationValue1);
-                comManipulation.ManipulationValue2 = Convert.ToUInt64(this.manipulationValue2);
-                comManipulation.ManipulationValue3 = Convert.ToUInt64(this.manipulationValue3);
+                comManipulation.ManipulationValue1 = this.manipulationValue1 < 0 ? unchecked((ulong)Convert.ToInt64(this.manipulationValue1)) : Convert.ToUInt64(this.manipulationValue1);
+                comManipulation.ManipulationValue2 = this.manipulationValue2 < 0 ? unchecked((ulong)Convert.ToInt64(this.manipulationValue2)) : Convert.ToUInt64(this.manipulationValue2);
+                comManipulation.ManipulationValue3 = this.manipulationValue3 < 0 ? unchecked((ulong)Convert.ToInt64(this.manipulationValue3)) : Convert.ToUInt64(this.manipulationValue3);
             }
 
             comManipulation.MinValue = this.minValue;

@@ -58,8 +58,6 @@ namespace Sytavio.Hardware.Communications.Rbs
 
         public override string ToString()
         {
-            var manipulationStatusValues = (ManipulationStatus[])System.Enum.GetValues(typeof(ManipulationStatus));
-
             if (this.ManipulationStatus != null && this.Count > 0)
             {
                 string result = "";
@@ -69,7 +67,7 @@ namespace Sytavio.Hardware.Communications.Rbs
                     var manipulation = this.ManipulationStatus[i];
                     int status = manipulation.Status;
 
-                    result += "\t[Manipulation Target: " + manipulation.ManipulationTarget.ToString() + "]\t[Manipulation Sequence Number: " + manipulation.SequenceNumber.ToString() + "]\t[Manipulation Status: " + manipulationStatusValues[status].ToString() + "]";
+                    result += "\t[Manipulation Target: " + manipulation.ManipulationTarget.ToString() + "]\t[Manipulation Sequence Number: " + manipulation.SequenceNumber.ToString() + "]\t[Manipulation Status: " + ((ManipulationStatus)status).ToString() + "]";
 
                     if (i + 1 < this.Count)
                         result += "\n";
