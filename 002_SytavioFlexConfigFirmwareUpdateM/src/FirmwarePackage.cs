@@ -9,6 +9,7 @@ using System;
 using System.IO;
 using System.Xml.Serialization;
 using Sytavio.FlexConfig.FirmwareUpdate.Model.XmlModel;
+using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace Sytavio.FlexConfig.FirmwareUpdate.Model
@@ -196,7 +197,7 @@ namespace Sytavio.FlexConfig.FirmwareUpdate.Model
 
             string filePath = null;
             foreach (var updateFile in updateFiles)
-                if (updateFile.Command == updateCommand)
+                if (updateFile.Command == updateCommand && filePath == null)
                     filePath = updateFile.FilePath;
             if (filePath == null)
             {
@@ -222,7 +223,7 @@ namespace Sytavio.FlexConfig.FirmwareUpdate.Model
                     // The buffer is sized from the uncompressed Size that the archive records for
                     // the entry.
                     var bytes = new byte[entry.Size];
-                    stream.Read(bytes, 0, (int)entry.Size);
+                    StreamUtils.ReadFully(stream, bytes);
                     return bytes;
                 }
             }
