@@ -286,6 +286,9 @@ static int check(void *comHandle)
 /* A read that answers a record the stand-in holds. */
 #define READ_REQUEST(name, type, source) int name(void *comHandle, type *reply) { CHECK(comHandle); *reply = source; return Ok; }
 
+/* A write that the stand-in keeps for the matching read. */
+#define STORE_REQUEST(name, type, target) int name(void *comHandle, type request) { CHECK(comHandle); target = request; return Ok; }
+
 int COM_TcpOpen(void **comHandle, const char *destinationIP, uint16_t port)
 {
     if (comHandle == NULL)
@@ -605,12 +608,7 @@ int COM_UnlockHwReq(void *comHandle, uint8_t hwId)
 
 READ_REQUEST(COM_GetSlotIndexReq, uint8_t, state.slotIndex)
 
-int COM_SetSlotIndexReq(void *comHandle, uint8_t slotIndex)
-{
-    CHECK(comHandle);
-    state.slotIndex = slotIndex;
-    return Ok;
-}
+STORE_REQUEST(COM_SetSlotIndexReq, uint8_t, state.slotIndex)
 
 /* Requests that change nothing that the unit reports back answer Ok. */
 #define OK_REQUEST(name) int name(void *comHandle) { return check(comHandle); }
@@ -674,12 +672,7 @@ static struct
 
 READ_REQUEST(COM_GetNicConfigReq, COM_NicConfig, settings.nic)
 
-int COM_SetNicConfigReq(void *comHandle, COM_NicConfig nicConfig)
-{
-    CHECK(comHandle);
-    settings.nic = nicConfig;
-    return Ok;
-}
+STORE_REQUEST(COM_SetNicConfigReq, COM_NicConfig, settings.nic)
 
 READ_REQUEST(COM_GetWifiConfigReq, COM_WifiConfig, settings.wifi)
 
@@ -715,30 +708,15 @@ int COM_GetSwSleepConfigReq(void *comHandle, COM_SwSleepConfig *sleepConfig)
     return Ok;
 }
 
-int COM_SetSwSleepConfigReq(void *comHandle, uint8_t enableSwSleep)
-{
-    CHECK(comHandle);
-    settings.swSleep = enableSwSleep;
-    return Ok;
-}
+STORE_REQUEST(COM_SetSwSleepConfigReq, uint8_t, settings.swSleep)
 
 READ_REQUEST(COM_GetRtcDateTimeReq, COM_RtcDateTime, settings.rtc)
 
-int COM_SetRtcDateTimeReq(void *comHandle, COM_RtcDateTime request)
-{
-    CHECK(comHandle);
-    settings.rtc = request;
-    return Ok;
-}
+STORE_REQUEST(COM_SetRtcDateTimeReq, COM_RtcDateTime, settings.rtc)
 
 READ_REQUEST(COM_GetActiveApplication, COM_ActiveApplication, settings.activeApplication)
 
-int COM_SetActiveApplication(void *comHandle, COM_ActiveApplication request)
-{
-    CHECK(comHandle);
-    settings.activeApplication = request;
-    return Ok;
-}
+STORE_REQUEST(COM_SetActiveApplication, COM_ActiveApplication, settings.activeApplication)
 
 /* A state other than Unknown sets the channel's transceiver; every request reads it back. */
 int COM_GetSetTransceiverStateReq(void *comHandle, COM_TransceiverState *state)
@@ -786,12 +764,7 @@ int COM_GetValueReq(void *comHandle, uint64_t destination, uint16_t length, uint
     return InvalidParameter;
 }
 
-int COM_ProdTestWriteMemReq(void *comHandle, COM_ProdTestMem prodTestMem)
-{
-    CHECK(comHandle);
-    settings.prodTestMem = prodTestMem;
-    return Ok;
-}
+STORE_REQUEST(COM_ProdTestWriteMemReq, COM_ProdTestMem, settings.prodTestMem)
 
 READ_REQUEST(COM_ProdTestReadMemReq, COM_ProdTestMem, settings.prodTestMem)
 
