@@ -56,26 +56,26 @@ namespace FirmwareUpdater
             /// </summary>
             public void Update(Update update)
             {
-                foreach (var update1 in update.ExternalUpdates)
+                foreach (var externalUpdate in update.ExternalUpdates)
                 {
-                    ExternalFirmwareVersion = AppendString(ExternalFirmwareVersion, update1.Version, "; ");
+                    ExternalFirmwareVersion = AppendString(ExternalFirmwareVersion, externalUpdate.Version, "; ");
                 }
 
-                foreach (var update1 in update.UpdateFiles)
+                foreach (var updateFile in update.UpdateFiles)
                 {
                     // Commands are compared exactly and case-sensitively, and a file with any
                     // other command adds to no column.
-                    if (update1.Command == "DownloadFpga")
+                    if (updateFile.Command == "DownloadFpga")
                     {
-                        FpgaVersion = AppendString(FpgaVersion, update1.Version, "; ");
+                        FpgaVersion = AppendString(FpgaVersion, updateFile.Version, "; ");
                     }
-                    else if (update1.Command == "DownloadFirmware")
+                    else if (updateFile.Command == "DownloadFirmware")
                     {
-                        FirmwareVersion = AppendString(FirmwareVersion, update1.Version, "; ");
+                        FirmwareVersion = AppendString(FirmwareVersion, updateFile.Version, "; ");
                     }
-                    else if (update1.Command == "DownloadPreloader")
+                    else if (updateFile.Command == "DownloadPreloader")
                     {
-                        PreloaderVersion = AppendString(PreloaderVersion, update1.Version, "; ");
+                        PreloaderVersion = AppendString(PreloaderVersion, updateFile.Version, "; ");
                     }
                 }
             }
