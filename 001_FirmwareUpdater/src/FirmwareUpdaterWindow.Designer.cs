@@ -142,7 +142,7 @@ namespace FirmwareUpdater
             this.aboutToolStripMenuItem.Name = "aboutToolStripMenuItem";
             this.aboutToolStripMenuItem.Size = new System.Drawing.Size(177, 22);
             this.aboutToolStripMenuItem.Text = "&About...";
-            this.aboutToolStripMenuItem.Click += new System.EventHandler(this.aboutToolStripMenuItem_Click_2);
+            this.aboutToolStripMenuItem.Click += new System.EventHandler(this.aboutToolStripMenuItem_Click);
             // 
             // ggbSource
             // 
@@ -333,7 +333,7 @@ namespace FirmwareUpdater
             this.MaximizeBox = false;
             this.Name = "FirmwareUpdaterWindow";
             this.Text = "Firmware Updater";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FirmwareUpdaterWindow_FormClosing_1);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FirmwareUpdaterWindow_FormClosing);
             this.Load += new System.EventHandler(this.FirmwareUpdaterWindow_Load);
             this.tableLayoutPanel1.ResumeLayout(false);
             this.tableLayoutPanel1.PerformLayout();

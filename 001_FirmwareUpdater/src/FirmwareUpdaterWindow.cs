@@ -914,7 +914,7 @@ namespace FirmwareUpdater
         /// <summary>
         /// Cancels closing while an image is being written or the unit is rebooting between passes.
         /// </summary>
-        private void FirmwareUpdaterWindow_FormClosing_1(object sender, FormClosingEventArgs e)
+        private void FirmwareUpdaterWindow_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (this.isFlashing)
             {
@@ -929,7 +929,7 @@ namespace FirmwareUpdater
             updateFilesWindow.ShowDialog();
         }
 
-        private void aboutToolStripMenuItem_Click_2(object sender, EventArgs e)
+        private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
             AboutBox box = new AboutBox(this.assemblyInfo);
             box.ShowDialog();
