@@ -97,7 +97,7 @@ namespace FirmwareUpdater
         /// Set when no address was passed in, so the address and port boxes are unlocked again
         /// after each connection.
         /// </summary>
-        readonly bool manuellMode;
+        readonly bool manualMode;
         /// <summary>
         /// Set by ConnectToDevice on failure; UpdateUiFields then clears the form instead of
         /// showing versions.
@@ -140,7 +140,7 @@ namespace FirmwareUpdater
             // ConnectToDeviceThread ignores an empty address when Load calls it.
             if (String.IsNullOrEmpty(ipAddress))
             {
-                this.manuellMode = true;
+                this.manualMode = true;
                 return;
             }
 
@@ -303,7 +303,7 @@ namespace FirmwareUpdater
                 this.buttonUpdateFirmware.Enabled = !(this.updatedFpga && this.updatedFirmware && this.updatedPreloader);
                 this.labelUpdateWarning.Text = this.errorMessage;
 
-                if (this.manuellMode)
+                if (this.manualMode)
                 {
                     this.tbrIPAddress.Enabled = true;
                     this.ntbPort.Enabled = true;
