@@ -524,9 +524,9 @@ namespace FirmwareUpdater
             FpgaImageInfo fpgaInfo = com.GetFpgaImagesInfo();
             if (fpgaInfo != null)
             {
-                foreach (StoreFpgaImage i in fpgaInfo.StoredImages)
-                    if (i.FpgaImageCatgory == FpgaImageCatgory.FALLBACK)
-                        return i.Version;
+                foreach (StoreFpgaImage image in fpgaInfo.StoredImages)
+                    if (image.FpgaImageCatgory == FpgaImageCatgory.FALLBACK)
+                        return image.Version;
             }
             return null;
         }
