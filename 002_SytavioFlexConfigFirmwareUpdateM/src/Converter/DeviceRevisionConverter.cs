@@ -4,7 +4,6 @@
  * member gives "Unknown".
  */
 using System;
-using System.Linq;
 using Sytavio.Hardware.Communications;
 
 namespace Sytavio.FlexConfig.FirmwareUpdate.Model.Converter
