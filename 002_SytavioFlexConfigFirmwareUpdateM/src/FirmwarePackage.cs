@@ -6,6 +6,7 @@
  * the same stream as an archive on every call, so the stream stays open until Dispose closes it.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using Sytavio.FlexConfig.FirmwareUpdate.Model.XmlModel;
@@ -133,7 +134,7 @@ namespace Sytavio.FlexConfig.FirmwareUpdate.Model
         /// Update wins even if a later one lists the device too, and null means no Update lists it or
         /// the package did not load.
         /// </summary>
-        private System.Collections.Generic.List<UpdateFile> GetUpdateFiles(string deviceType, string deviceRevision)
+        private List<UpdateFile> GetUpdateFiles(string deviceType, string deviceRevision)
         {
             if (UpdateInfo == null)
                 return null;
@@ -144,7 +145,7 @@ namespace Sytavio.FlexConfig.FirmwareUpdate.Model
             return null;
         }
         
-        private System.Collections.Generic.List<ExternalUpdate> GetExternalUpdates(string deviceType, string deviceRevision)
+        private List<ExternalUpdate> GetExternalUpdates(string deviceType, string deviceRevision)
         {
             if (UpdateInfo == null)
                 return null;
