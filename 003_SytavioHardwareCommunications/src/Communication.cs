@@ -71,7 +71,7 @@ namespace Sytavio.Hardware.Communications
                 throw new ArgumentNullException("channelConfiguration");
             }
 
-            var bytesToCopy = new byte[1440];
+            var bytesToCopy = new byte[NativeDatatypes.ConfigurationPayloadSizeChannel];
             channelConfiguration.ToByteArray().CopyTo(bytesToCopy, 0);
             var configureChannel = new NativeDatatypes.COM_ConfigureChannel
             {
@@ -93,7 +93,7 @@ namespace Sytavio.Hardware.Communications
                 throw new ArgumentNullException("filterConfiguration");
             }
 
-            var bytesToCopy = new byte[960];
+            var bytesToCopy = new byte[NativeDatatypes.ConfigurationPayloadSizeFilter];
             filterConfiguration.ToByteArray().CopyTo(bytesToCopy, 0);
             var configureFilter = new NativeDatatypes.COM_ConfigureFilter
             {
@@ -132,7 +132,7 @@ namespace Sytavio.Hardware.Communications
                 throw new ArgumentNullException("sendMessageConfiguration");
             }
 
-            var bytesToCopy = new byte[72];
+            var bytesToCopy = new byte[NativeDatatypes.ConfigurationPayloadSizeMessage];
             sendMessageConfiguration.ToByteArray().CopyTo(bytesToCopy, 0);
             var sendMessageSporadic = new NativeDatatypes.COM_SendMessageSporadic
             {
@@ -998,15 +998,15 @@ namespace Sytavio.Hardware.Communications
             this.checkConnection();
 
             var manipulationIdsInArray = manipulationIds.ToArray();
-            if (manipulationIdsInArray.Length > 1000)
+            if (manipulationIdsInArray.Length > NativeDatatypes.ManipulationRequest64UidsMaxCount)
             {
-                throw new ArgumentOutOfRangeException(string.Format("{0} UIDs are used, but only {1} are supported in one request.", manipulationIdsInArray.Length, 1000));
+                throw new ArgumentOutOfRangeException(string.Format("{0} UIDs are used, but only {1} are supported in one request.", manipulationIdsInArray.Length, NativeDatatypes.ManipulationRequest64UidsMaxCount));
             }
 
             var comStatusRequest = new NativeDatatypes.COM_GetRbsManipulationStatus64Req
             {
                 Count = Convert.ToUInt16(manipulationIdsInArray.Length),
-                UIDs = new ulong[1000]
+                UIDs = new ulong[NativeDatatypes.ManipulationRequest64UidsMaxCount]
             };
             Array.Copy(manipulationIdsInArray, 0, comStatusRequest.UIDs, 0, manipulationIdsInArray.Length);            
 
@@ -1028,15 +1028,15 @@ namespace Sytavio.Hardware.Communications
             this.checkConnection();
 
             var manipulationIdsInArray = manipulationIds.ToArray();
-            if (manipulationIdsInArray.Length > 1000)
+            if (manipulationIdsInArray.Length > NativeDatatypes.ManipulationRequest64UidsMaxCount)
             {
-                throw new ArgumentOutOfRangeException(string.Format("{0} UIDs are used, but only {1} are supported in one request.", manipulationIdsInArray.Length, 1000));
+                throw new ArgumentOutOfRangeException(string.Format("{0} UIDs are used, but only {1} are supported in one request.", manipulationIdsInArray.Length, NativeDatatypes.ManipulationRequest64UidsMaxCount));
             }
 
             var comRemoveRequest = new NativeDatatypes.COM_RemoveRbsManipulation64Req
             {
                 Count = Convert.ToUInt16(manipulationIdsInArray.Length),
-                UIDs = new ulong[1000]
+                UIDs = new ulong[NativeDatatypes.ManipulationRequest64UidsMaxCount]
             };
             Array.Copy(manipulationIdsInArray, 0, comRemoveRequest.UIDs, 0, manipulationIdsInArray.Length);
 
@@ -1057,15 +1057,15 @@ namespace Sytavio.Hardware.Communications
             this.checkConnection();
 
             var manipulationIdsInArray = manipulationIds.ToArray();
-            if (manipulationIdsInArray.Length > 1000)
+            if (manipulationIdsInArray.Length > NativeDatatypes.ManipulationRequest64UidsMaxCount)
             {
-                throw new ArgumentOutOfRangeException(string.Format("{0} UIDs are used, but only {1} are supported in one request.", manipulationIdsInArray.Length, 1000));
+                throw new ArgumentOutOfRangeException(string.Format("{0} UIDs are used, but only {1} are supported in one request.", manipulationIdsInArray.Length, NativeDatatypes.ManipulationRequest64UidsMaxCount));
             }
 
             var comStopRequest = new NativeDatatypes.COM_StopRbsManipulation64Req
             {
                 Count = Convert.ToUInt16(manipulationIdsInArray.Length),
-                UIDs = new ulong[1000]
+                UIDs = new ulong[NativeDatatypes.ManipulationRequest64UidsMaxCount]
             };
             Array.Copy(manipulationIdsInArray, 0, comStopRequest.UIDs, 0, manipulationIdsInArray.Length);
 
@@ -1349,9 +1349,9 @@ namespace Sytavio.Hardware.Communications
         {
             this.checkConnection();
             var manipulationIdsInArray = manipulationIds.ToArray();
-            if (manipulationIdsInArray.Length > 1000)
+            if (manipulationIdsInArray.Length > NativeDatatypes.ManipulationRequest64UidsMaxCount)
             {
-                throw new ArgumentOutOfRangeException(string.Format("{0} UIDs are used, but only {1} are supported in one request.", manipulationIdsInArray.Length, 1000));
+                throw new ArgumentOutOfRangeException(string.Format("{0} UIDs are used, but only {1} are supported in one request.", manipulationIdsInArray.Length, NativeDatatypes.ManipulationRequest64UidsMaxCount));
             }
 
             ResultType result;
@@ -1361,7 +1361,7 @@ namespace Sytavio.Hardware.Communications
                 var comStartCyclicRequest = new NativeDatatypes.COM_StartRbsManipulationCyclic64Req
                 {
                     Count = Convert.ToUInt16(manipulationIdsInArray.Length),
-                    UIDs = new ulong[1000]
+                    UIDs = new ulong[NativeDatatypes.ManipulationRequest64UidsMaxCount]
                 };
                 Array.Copy(manipulationIdsInArray, 0, comStartCyclicRequest.UIDs, 0, manipulationIdsInArray.Length);
                 var comStartCyclicResponse = new NativeDatatypes.COM_StartRbsManipulationCyclic64Res();
@@ -1373,7 +1373,7 @@ namespace Sytavio.Hardware.Communications
                 var comStartRequest = new NativeDatatypes.COM_StartRbsManipulation64Req
                 {
                     Count = Convert.ToUInt16(manipulationIdsInArray.Length),
-                    UIDs = new ulong[1000]
+                    UIDs = new ulong[NativeDatatypes.ManipulationRequest64UidsMaxCount]
                 };
                 Array.Copy(manipulationIdsInArray, 0, comStartRequest.UIDs, 0, manipulationIdsInArray.Length);
                 var comStartResponse = new NativeDatatypes.COM_StartRbsManipulation64Res();
@@ -1831,7 +1831,7 @@ namespace Sytavio.Hardware.Communications
         
         public Result StopEnvironmentTest(out NativeDatatypes.COM_EnvTestResult[] results)
         {
-            results = new NativeDatatypes.COM_EnvTestResult[19];
+            results = new NativeDatatypes.COM_EnvTestResult[NativeDatatypes.NUMBER_OF_ENVTEST_TESTCASES];
             this.checkConnection();
             var result = (ResultType)NativeMethods.COM_EnvTestStopReq(this.comHandle, results);
             this.LastResult = new Result(result);
@@ -1848,7 +1848,7 @@ namespace Sytavio.Hardware.Communications
 
         public Result GetEnvironmentTestStatus(out uint[] status)
         {
-            status = new uint[19];
+            status = new uint[NativeDatatypes.NUMBER_OF_ENVTEST_TESTCASES];
             this.checkConnection();
             var result = (ResultType)NativeMethods.COM_EnvTestGetStatusReq(this.comHandle, status);
             this.LastResult = new Result(result);

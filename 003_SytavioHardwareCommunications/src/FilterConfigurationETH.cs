@@ -13,9 +13,9 @@ namespace Sytavio.Hardware.Communications
             int itemSize = 30; // Calculate total size of single item
             int configSizeByte = filterCount * itemSize; // Calculate total size of all filters
 
-            if (configSizeByte > 960) // Check if total filter size fits to available buffer size 
+            if (configSizeByte > NativeDatatypes.ConfigurationPayloadSizeFilter) // Check if total filter size fits to available buffer size 
             {
-                filterCount = 960 / itemSize; // Limit items in list
+                filterCount = NativeDatatypes.ConfigurationPayloadSizeFilter / itemSize; // Limit items in list
             }
             IEnumerable<byte> byteList = new List<byte>();
             for (int i = 0; i < filterCount; i++)
