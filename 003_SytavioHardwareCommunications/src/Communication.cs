@@ -1765,15 +1765,15 @@ namespace Sytavio.Hardware.Communications
         public ReplayStatistics GetReplayStatistics()
         {
             this.checkConnection();
-            var result = new NativeDatatypes.COM_ReplayStatistics();
-            var comResult = (ResultType)NativeMethods.COM_ReplayStatisticsReq(this.comHandle, ref result);
-            this.LastResult = new Result(comResult);
+            var response = new NativeDatatypes.COM_ReplayStatistics();
+            var result = (ResultType)NativeMethods.COM_ReplayStatisticsReq(this.comHandle, ref response);
+            this.LastResult = new Result(result);
             if (!this.LastResult)
             {
                 return null;
             }
 
-            return new ReplayStatistics(result);
+            return new ReplayStatistics(response);
         }
 
         public Result ReplayStream(ReplayStream replayStream)
