@@ -595,23 +595,23 @@ namespace Sytavio.Hardware.Communications
         public FpgaImageInfo GetFpgaImagesInfo()
         {
             this.checkConnection();
-            var fpgaConfig = new NativeDatatypes.COM_FPGAImageInfo();
-            var result = (ResultType)NativeMethods.COM_GetFPGAImagesReq(this.comHandle, ref fpgaConfig);
+            var fpgaImages = new NativeDatatypes.COM_FPGAImageInfo();
+            var result = (ResultType)NativeMethods.COM_GetFPGAImagesReq(this.comHandle, ref fpgaImages);
             this.LastResult = new Result(result);
             if (!this.LastResult)
             {
                 return null;
             }
 
-            var storeFpgaConfigInfo = new FpgaImageInfo();
-            for (var channel = 0; channel < fpgaConfig.ImageCount; channel++)
+            var fpgaImageInfo = new FpgaImageInfo();
+            for (var i = 0; i < fpgaImages.ImageCount; i++)
             {
-                var fpgaInfo = fpgaConfig.FPGAInfo[channel];
+                var fpgaInfo = fpgaImages.FPGAInfo[i];
                 var storeFpgaImage = new StoreFpgaImage(fpgaInfo.ImageCategory, fpgaInfo.ImagePage, fpgaInfo.IsActive, fpgaInfo.FpgaId, fpgaInfo.FpgaType, new Version(fpgaInfo.Version.Major, fpgaInfo.Version.Minor, fpgaInfo.Version.Patch, fpgaInfo.Version.Build));
-                storeFpgaConfigInfo.AddStoreFpgaInfo(storeFpgaImage);
+                fpgaImageInfo.AddStoreFpgaInfo(storeFpgaImage);
             }
 
-            return storeFpgaConfigInfo;
+            return fpgaImageInfo;
         }
 
         public HardwareConfigInfo GetHwConfig()
@@ -675,7 +675,7 @@ namespace Sytavio.Hardware.Communications
             for (var channel = 0; channel < channelConfig.InfoCount; channel++)
             {
                 var channInfo = channelConfig.Channel_Infos[channel];
-                var channel2 = new ChannelInfo(
+                var channelInfo = new ChannelInfo(
                     channInfo.ChannelNr,
                     channInfo.ChannelID, 
                     channInfo.BusType, 
