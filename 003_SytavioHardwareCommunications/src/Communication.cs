@@ -691,7 +691,7 @@ namespace Sytavio.Hardware.Communications
                     (AppTypes)channInfo.AppType, 
                     channInfo.AnalysingSupport > 0, 
                     channInfo.SlotId);
-                chanCfg.AddChannelInfo(channel2);
+                chanCfg.AddChannelInfo(channelInfo);
             }
 
             return chanCfg;
@@ -754,8 +754,8 @@ namespace Sytavio.Hardware.Communications
             for (var channel = 0; channel < terminationConfig.InfoCount; channel++)
             {
                 var termInfo = terminationConfig.Term_Info[channel];
-                var channel2 = new TermInfo(termInfo.ChannelID, (ConfigState)termInfo.Termination);
-                termConf.AddTermInfo(channel2);
+                var channelTermInfo = new TermInfo(termInfo.ChannelID, (ConfigState)termInfo.Termination);
+                termConf.AddTermInfo(channelTermInfo);
             }
 
             return termConf;
