@@ -653,11 +653,11 @@ namespace Sytavio.Hardware.Communications
                 return null;
             }
 
-            var iP = new IPAddress(new byte[] { nicConfig.IP3, nicConfig.IP2, nicConfig.IP1, nicConfig.IP0 });
+            var ip = new IPAddress(new byte[] { nicConfig.IP3, nicConfig.IP2, nicConfig.IP1, nicConfig.IP0 });
             var subnet = new IPAddress(new byte[] { nicConfig.Subnet3, nicConfig.Subnet2, nicConfig.Subnet1, nicConfig.Subnet0 });
             var gateway = new IPAddress(new byte[] { nicConfig.GW3, nicConfig.GW2, nicConfig.GW1, nicConfig.GW0 });
 
-            return new NICConfig{ IP = iP, Subnet = subnet, Gateway = gateway};
+            return new NICConfig{ IP = ip, Subnet = subnet, Gateway = gateway};
         }
 
         public RbsChannelConfig GetRbsChannesConfigs()
@@ -1138,11 +1138,11 @@ namespace Sytavio.Hardware.Communications
         {
             this.checkConnection();
             var comNicConfig = new NativeDatatypes.COM_NicConfig();
-            var iPAddressBytes = nicConfig.IP.GetAddressBytes();
-            comNicConfig.IP0 = iPAddressBytes[3];
-            comNicConfig.IP1 = iPAddressBytes[2];
-            comNicConfig.IP2 = iPAddressBytes[1];
-            comNicConfig.IP3 = iPAddressBytes[0];
+            var ipAddressBytes = nicConfig.IP.GetAddressBytes();
+            comNicConfig.IP0 = ipAddressBytes[3];
+            comNicConfig.IP1 = ipAddressBytes[2];
+            comNicConfig.IP2 = ipAddressBytes[1];
+            comNicConfig.IP3 = ipAddressBytes[0];
 
             var subnetBytes = nicConfig.Subnet.GetAddressBytes();
             comNicConfig.Subnet0 = subnetBytes[3];
